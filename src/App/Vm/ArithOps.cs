@@ -1,0 +1,744 @@
+using System;
+
+namespace App.Vm
+{
+	/// <summary>
+	/// Pops two values, pushes their difference and moves to the next instruction. Bits 8 and 4 of
+	/// Flags choose checked arithmetic and an unsigned result.
+	/// </summary>
+	public class SubtractOperation : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+            return this.GetType().Name;
+		}
+
+
+		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+            // The top of the stack is the subtrahend and the value beneath it is the minuend, so
+            // pushing 10 then 3 yields 10 - 3 = 7. Swapping these two pops reverses every result.
+            var operand = vmContext.Stack.PopObject();
+            // The result type always follows this lower value. The top value is converted to it
+            // with Convert, which rounds to nearest even and throws OverflowException when out of
+            // range. For example, Int32 5 minus Double 2.5 converts 2.5 to 2 and pushes 3, and a
+            // Byte minus 300 throws before any subtraction. A null top value converts to zero.
+            var first = vmContext.Stack.PopObject();
+
+            // Bit 8 selects checked arithmetic: an integral or Char result that leaves its type's
+            // range throws OverflowException instead of wrapping. It has no effect on Double and
+            // Single, and Decimal throws on overflow either way.
+            if ((instruction.Flags & 8u) != 0)
+            {
+                // Bit 4 casts the difference to the unsigned type of the same width. In checked
+                // mode a negative difference therefore throws: Int32 3 minus 5 gives -2, which
+                // cannot become UInt32.
+                if ((instruction.Flags & 4u) != 0)
+                {
+                    if (first.IsInt16()) {
+                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject()))));
+                    } else if (first.IsInt32()) {
+                        vmContext.Stack.PushObject(checked((UInt32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()))));
+                    } else if (first.IsInt64()) {
+                        vmContext.Stack.PushObject(checked((UInt64)((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject()))));
+                    } else if (first.IsUInt16()) {
+                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject()))));
+                    } else if (first.IsUInt32()) {
+                        vmContext.Stack.PushObject(checked((UInt32)((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject()))));
+                    } else if (first.IsUInt64()) {
+                        vmContext.Stack.PushObject(checked((UInt64)((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject()))));
+                    } else if (first.IsDouble()) {
+                        vmContext.Stack.PushObject(checked((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject()))));
+                    } else if (first.IsByte()) {
+                        vmContext.Stack.PushObject(checked((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject()))));
+                    } else if (first.IsDecimal()) {
+                        vmContext.Stack.PushObject(checked(((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()))));
+                    } else if (first.IsSByte()) {
+                        vmContext.Stack.PushObject(checked((Byte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject()))));
+                    } else if (first.IsSingle()) {
+                        vmContext.Stack.PushObject(checked((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject()))));
+                    } else if (first.IsChar()) {
+                        vmContext.Stack.PushObject(checked((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject()))));
+                    } else
+                        throw new InvalidOperationException("unsupport operation!");
+                }
+                else
+                {
+                    if (first.IsInt16())
+                    {
+                        Int16 a = (Int16)first.GetAsObject(); var b = operand;
+                        vmContext.Stack.PushObject(checked((Int16)(a - Convert.ToInt16(b.GetAsObject()))));
+                    }
+                    else if (first.IsInt32())
+                    {
+                        vmContext.Stack.PushObject(checked((Int32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()))));
+                    }
+                    else if (first.IsInt64())
+                    {
+                        vmContext.Stack.PushObject(checked((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject())));
+                    }
+                    else if (first.IsUInt16())
+                    {
+                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject()))));
+                    }
+                    else if (first.IsUInt32())
+                    {
+                        vmContext.Stack.PushObject(checked((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject())));
+                    }
+                    else if (first.IsUInt64())
+                    {
+                        vmContext.Stack.PushObject(checked((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject())));
+                    }
+                    else if (first.IsDouble())
+                    {
+                        // No checked context is needed here: Double subtraction never throws, and
+                        // overflow gives infinity.
+                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                    }
+                    else if (first.IsByte())
+                    {
+                        vmContext.Stack.PushObject(checked((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject()))));
+                    }
+                    else if (first.IsDecimal())
+                    {
+                        // Decimal subtraction throws OverflowException on an out-of-range result
+                        // with or without checked.
+                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                    }
+                    else if (first.IsSByte())
+                    {
+                        vmContext.Stack.PushObject(checked((SByte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject()))));
+                    }
+                    else if (first.IsSingle())
+                    {
+                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                    }
+                    else if (first.IsChar())
+                    {
+                        vmContext.Stack.PushObject(checked((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject()))));
+                    } else 
+                        throw new InvalidOperationException("unsupport operation!");
+                }
+            }
+            else
+            {
+                // In unchecked unsigned mode negative differences wrap. Int32 1 minus 2 is -1 and
+                // is pushed as UInt32 4294967295; Byte 3 minus 5 is pushed as 254.
+                if ((instruction.Flags & 4u) != 0)
+                {
+                    if (first.IsInt16()) {
+                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject())));
+                    } else if (first.IsInt32()) {
+                        vmContext.Stack.PushObject((UInt32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject())));
+                    } else if (first.IsInt64()) {
+                        vmContext.Stack.PushObject((UInt64)((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject())));
+                    } else if (first.IsUInt16()) {
+                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject())));
+                    } else if (first.IsUInt32()) {
+                        vmContext.Stack.PushObject((UInt32)((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject())));
+                    } else if (first.IsUInt64()) {
+                        vmContext.Stack.PushObject((UInt64)((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject())));
+                    } else if (first.IsDouble()) {
+                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                    } else if (first.IsByte()) {
+                        vmContext.Stack.PushObject((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject())));
+                    } else if (first.IsDecimal()) {
+                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                    } else if (first.IsSByte()) {
+                        vmContext.Stack.PushObject((Byte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject())));
+                    } else if (first.IsSingle()) {
+                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                    } else if (first.IsChar()) {
+                        vmContext.Stack.PushObject((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject())));
+                    } else 
+                        throw new InvalidOperationException("unsupport operation!");
+                }
+                else
+                {
+                    if (first.IsInt16()) {
+                        vmContext.Stack.PushObject((Int16)((Int16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject())));
+                    } else if (first.IsInt32()) {
+                        vmContext.Stack.PushObject((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()));
+                    } else if (first.IsInt64()) {
+                        vmContext.Stack.PushObject((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject()));
+                    } else if (first.IsUInt16()) {
+                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject())));
+                    } else if (first.IsUInt32()) {
+                        vmContext.Stack.PushObject((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject()));
+                    } else if (first.IsUInt64()) {
+                        vmContext.Stack.PushObject((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject()));
+                    } else if (first.IsDouble()) {
+                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                    } else if (first.IsByte()) {
+                        vmContext.Stack.PushObject((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject())));
+                    } else if (first.IsDecimal()) {
+                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                    } else if (first.IsSByte()) {
+                        vmContext.Stack.PushObject((SByte)(SByte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject())));
+                    } else if (first.IsSingle()) {
+                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                    } else if (first.IsChar()) {
+                        vmContext.Stack.PushObject((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject())));
+                    } else 
+                        throw new InvalidOperationException("unsupport operation!");
+                }
+            }
+
+			// Pc advances only after a successful push. An exception from any branch leaves Pc on
+			// this instruction with both operands already popped.
+			state = ExecutionState.none;
+			vmContext.Pc++;
+		}
+	}
+
+
+	/// <summary>
+	/// Pops one value and pushes it converted to the type named by the instruction operand, or
+	/// unchanged when conversion fails.
+	/// </summary>
+	public class ConvertTypeOperation : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+			return this.GetType().Name;
+		}
+
+		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+			// The operand is a metadata token, and it is resolved only against the module that
+			// defines this class.
+			int typeToken = (int)instruction.Operand.GetAsObject();
+			// ResolveType throws for a token that does not name a type in that module. This
+			// happens before the pop and outside the try below, so the stack is left as it was.
+			Type targetType = typeof(ConvertTypeOperation).Module.ResolveType(typeToken);
+			StackValue wrapper = vmContext.Stack.PopObject();
+			object value = wrapper.GetAsObject();
+			if (targetType != null)
+			{
+				// Every conversion failure is swallowed, for example "abc" to Int32 or null to a
+				// value type. In that case value still holds the popped object, and it is pushed
+				// as it was.
+				try
+				{
+					// Enums go through Enum.ToObject because Convert.ChangeType does not convert
+					// to enum types. An integral value becomes the enum value with that number,
+					// whether or not a member defines it.
+					if (targetType.BaseType == typeof(Enum))
+					{
+						value = Enum.ToObject(targetType, value);
+					}
+					else
+					{
+						value = Convert.ChangeType(value, targetType);
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}
+			vmContext.Stack.PushObject(value);
+			state = ExecutionState.none;
+			vmContext.Pc++;
+		}
+	}
+
+
+	public class AddOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+			return this.GetType().Name;
+        }
+
+		/// <summary>
+		/// Pops and pushes nothing, so any values on the stack stay there for the following
+		/// instruction.
+		/// </summary>
+		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+			state = ExecutionState.none;
+			vmContext.Pc++;
+		}
+	}
+
+
+	/// <summary>
+	/// Only the name is overridden here and in the three classes below. Executing these opcodes
+	/// uses whatever OpcodeHandler provides.
+	/// </summary>
+	public class UnusedOpA : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+            return this.GetType().Name;
+		}
+	}
+
+	public class UnusedOpB : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+            return this.GetType().Name;
+		}
+	}
+
+	public class UnusedOpC : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+            return this.GetType().Name;
+		}
+	}
+
+	public class UnusedOpD : OpcodeHandler
+	{
+		public override string GetOpcodeName()
+		{
+            return this.GetType().Name;
+		}
+	}
+
+	/// <summary>
+	/// Pops one value and pushes it back without converting it. Pc then advances to the next
+	/// instruction.
+	/// </summary>
+	public class CastOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+			return this.GetType().Name;
+        }
+
+		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+			// This operand is an index passed to ResolveIL2DREFType, not the metadata token that
+			// ConvertTypeOperation resolves.
+			int typeIndex = (int)instruction.Operand.GetAsObject();
+			Type type = ResolveIL2DREFType(typeIndex);
+			StackValue wrapper = vmContext.Stack.PopObject();
+			object objectWrapper = wrapper.GetAsObject();
+			// A null is re-wrapped in a new StackValue, while the other branches push the raw
+			// unwrapped object.
+			if (objectWrapper == null)
+			{
+				vmContext.Stack.PushObject(new StackValue(null));
+			}
+			else if (type.GetType().IsAssignableFrom(objectWrapper.GetType()))
+			{
+				vmContext.Stack.PushObject(objectWrapper);
+			}
+			else
+			{
+                try
+                {
+                    vmContext.Stack.PushObject(objectWrapper);
+                }
+                catch (InvalidCastException)
+                {
+                    throw new InvalidCastException(string.Format("Invalid casting {0} to {1}", objectWrapper, type));
+                }
+			}
+			state = ExecutionState.none;
+			vmContext.Pc++;
+		}
+	}
+
+    public class EqualOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+        /// <summary>
+        /// Pops right then left and jumps to the operand's label when they are equal. Otherwise
+        /// execution falls through to the next instruction.
+        /// </summary>
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            StackValue wrapper = vmContext.Stack.PopObject();
+            StackValue objectWrapper = vmContext.Stack.PopObject();
+            bool flag = false;
+            // The comparison dispatches on the type of the left (lower) value, and the right value
+            // is converted to that type with Convert. So Int32 2 equals Double 2.4 after rounding,
+            // and Int32 0 equals a null right value, because Convert returns 0 for null. A right
+            // value out of range, such as 300 against a Byte, throws OverflowException instead of
+            // comparing unequal.
+            if (objectWrapper.IsInt16())
+            {
+                flag = (((short)objectWrapper.GetAsObject()) == Convert.ToInt16(wrapper.GetAsObject()));
+            } else if (objectWrapper.IsInt32())
+            {
+                flag = ((int) objectWrapper.GetAsObject()) == Convert.ToInt32(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsInt64())
+            {
+                flag = (((long) objectWrapper.GetAsObject()) == Convert.ToInt64(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsUInt16())
+            {
+                flag = (((ushort) objectWrapper.GetAsObject()) == Convert.ToUInt16(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsUInt32())
+            {
+                flag = (((uint) objectWrapper.GetAsObject()) == Convert.ToUInt32(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsUInt64())
+            {
+                flag = (((ulong) objectWrapper.GetAsObject()) == Convert.ToUInt64(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsDouble())
+            {
+                double num = (double) objectWrapper.GetAsObject();
+                // A NaN on either side never matches, which agrees with IEEE comparison.
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                {
+                    flag = num == Convert.ToDouble(wrapper.GetAsObject());
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            else if (objectWrapper.IsByte())
+            {
+                flag = (((byte)objectWrapper.GetAsObject()) == Convert.ToByte(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsDecimal())
+            {
+                flag = ((decimal)objectWrapper.GetAsObject()) == Convert.ToDecimal(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsSByte())
+            {
+                flag = (((sbyte)objectWrapper.GetAsObject()) == Convert.ToSByte(wrapper.GetAsObject()));
+            }
+            else if (objectWrapper.IsSingle())
+            {
+                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                {
+                    flag = (((float)objectWrapper.GetAsObject()) == Convert.ToSingle(wrapper.GetAsObject()));
+                } else 
+                    flag = false;
+            } else if (objectWrapper.IsChar())
+            {
+                flag = (((char) objectWrapper.GetAsObject()) == Convert.ToChar(wrapper.GetAsObject()));
+            } else
+            {
+                // Other types compare with object ==, which compares references. Two distinct
+                // strings with the same text, or two separately boxed values, are unequal here.
+                flag = (objectWrapper.GetAsObject()) == (wrapper.GetAsObject());
+            }
+
+            object object1 = wrapper.GetAsObject();
+            object object2 = objectWrapper.GetAsObject();
+            // Two null values always count as equal and take the jump.
+            if (flag || (object1 == null && object2 == null))
+            {
+                // The operand is a label index. The lookup table turns it into an absolute
+                // position, which replaces Pc rather than being added to it.
+                int index = (int)instruction.Operand.GetAsObject();
+                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                vmContext.Pc = destPC;
+            }
+            else
+            {
+                vmContext.Pc++;
+            }
+            state = ExecutionState.none;
+        }
+    }
+
+    public class GreaterOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+        /// <summary>
+        /// The top value is the right side and the value pushed first is the left, so the test is
+        /// left &gt; right. Pushing 3 then 5 tests 3 &gt; 5, which is false, so Pc just advances.
+        /// </summary>
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            StackValue wrapper = vmContext.Stack.PopObject();
+            StackValue objectWrapper = vmContext.Stack.PopObject();
+            bool flag = false;
+            if (objectWrapper.IsInt16())
+            {
+                flag = ((short)objectWrapper.GetAsObject()) > Convert.ToInt16(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsInt32())
+            {
+                flag = ((int)objectWrapper.GetAsObject()) > Convert.ToInt32(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsInt64())
+            {
+                flag = ((long)objectWrapper.GetAsObject()) > Convert.ToInt64(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt16())
+            {
+                flag = ((ushort)objectWrapper.GetAsObject()) > Convert.ToUInt16(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt32())
+            {
+                flag = ((uint)objectWrapper.GetAsObject()) > Convert.ToUInt32(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt64())
+            {
+                flag = ((ulong)objectWrapper.GetAsObject()) > Convert.ToUInt64(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsDouble())
+            {
+                double num = (double)objectWrapper.GetAsObject();
+                // A NaN on either side makes the ordering false, so no jump is taken.
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                {
+                    flag = num > Convert.ToDouble(wrapper.GetAsObject());
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            else if (objectWrapper.IsByte())
+            {
+                flag = ((byte)objectWrapper.GetAsObject()) > Convert.ToByte(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsDecimal())
+            {
+                flag = ((decimal)objectWrapper.GetAsObject()) > Convert.ToDecimal(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsSByte())
+            {
+                flag = ((sbyte)objectWrapper.GetAsObject()) > Convert.ToSByte(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsSingle())
+            {
+                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                {
+                    flag = (((float)objectWrapper.GetAsObject()) > Convert.ToSingle(wrapper.GetAsObject()));
+                }
+                else
+                    flag = false;
+            }
+            else if (objectWrapper.IsChar())
+            {
+                flag = ((char)objectWrapper.GetAsObject()) > Convert.ToChar(wrapper.GetAsObject());
+            }
+            else
+            {
+                // Unlike EqualOperation there is no fallback comparison. Any other left type
+                // throws, with both values already popped and Pc not advanced.
+                throw new InvalidOperationException("what is this?");
+            }
+
+            if (flag)
+            {
+                int index = (int)instruction.Operand.GetAsObject();
+                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                vmContext.Pc = destPC;
+            }
+            else
+            {
+                vmContext.Pc++;
+            }
+            state = ExecutionState.none;
+        }
+    }
+
+    public class GreaterOrEqualOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            // The value pushed first is the left side, so the test is left >= right.
+            StackValue wrapper = vmContext.Stack.PopObject();
+            StackValue startToCheckObject = vmContext.Stack.PopObject();
+            bool flag = false;
+            if (startToCheckObject.IsInt16())
+            {
+                flag = ((short)startToCheckObject.GetAsObject()) >= Convert.ToInt16(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsInt32())
+            {
+                flag = ((int)startToCheckObject.GetAsObject()) >= Convert.ToInt32(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsInt64())
+            {
+                flag = ((long)startToCheckObject.GetAsObject()) >= Convert.ToInt64(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsUInt16())
+            {
+                flag = ((ushort)startToCheckObject.GetAsObject()) >= Convert.ToUInt16(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsUInt32())
+            {
+                // For integers, !(a < b) is the same as a >= b, so this branch agrees with the
+                // others. The same holds for the SByte branch below and the inverted test in
+                // LessOrEqualOperation.
+                int i = ((uint) startToCheckObject.GetAsObject()) < Convert.ToUInt32(wrapper.GetAsObject()) ? 1 : 0;
+                flag = (i == 0); 
+            }
+            else if (startToCheckObject.IsUInt64())
+            {
+                flag = ((ulong)startToCheckObject.GetAsObject()) >= Convert.ToUInt64(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsDouble())
+            {
+                double num = (double)startToCheckObject.GetAsObject();
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                {
+                    flag = num >= Convert.ToDouble(wrapper.GetAsObject());
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            else if (startToCheckObject.IsByte())
+            {
+                flag = ((byte)startToCheckObject.GetAsObject()) >= Convert.ToByte(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsDecimal())
+            {
+                flag = ((decimal)startToCheckObject.GetAsObject()) >= Convert.ToDecimal(wrapper.GetAsObject());
+            }
+            else if (startToCheckObject.IsSByte())
+            {
+                int i = ((sbyte) startToCheckObject.GetAsObject()) < Convert.ToSByte(wrapper.GetAsObject()) ? 1 : 0;
+                flag = (i == 0);
+            }
+            else if (startToCheckObject.IsSingle())
+            {
+                if (!float.IsNaN((float)startToCheckObject.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                {
+                    flag = ((float)startToCheckObject.GetAsObject()) >= Convert.ToSingle(wrapper.GetAsObject());
+                }
+                else
+                    flag = false;
+            }
+            else if (startToCheckObject.IsChar())
+            {
+                flag = ((char)startToCheckObject.GetAsObject()) >= Convert.ToChar(wrapper.GetAsObject());
+            }
+            else
+            {
+                throw new InvalidOperationException("what is this?");
+            }
+
+            if (flag)
+            {
+                int index = (int)instruction.Operand.GetAsObject();
+                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                vmContext.Pc = destPC;
+            }
+            else
+            {
+                vmContext.Pc++;
+            }
+            state = ExecutionState.none;
+        }
+    }
+
+    public class LessOrEqualOperation : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            // The value pushed first is the left side, so the test is left <= right.
+            StackValue wrapper = vmContext.Stack.PopObject();
+            StackValue objectWrapper = vmContext.Stack.PopObject();
+            bool flag = false;
+            if (objectWrapper.IsInt16())
+            {
+                flag = ((short)objectWrapper.GetAsObject()) <= Convert.ToInt16(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsInt32())
+            {
+                flag = ((int)objectWrapper.GetAsObject()) <= Convert.ToInt32(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsInt64())
+            {
+                flag = ((long)objectWrapper.GetAsObject()) <= Convert.ToInt64(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt16())
+            {
+                flag = ((ushort)objectWrapper.GetAsObject()) <= Convert.ToUInt16(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt32())
+            {
+                flag = ((uint)objectWrapper.GetAsObject()) <= Convert.ToUInt32(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsUInt64())
+            {
+                flag = ((ulong)objectWrapper.GetAsObject()) <= Convert.ToUInt64(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsDouble())
+            {
+                // A NaN on either side makes <= false, even when both are NaN, so no jump is
+                // taken.
+                if (!double.IsNaN((double)objectWrapper.GetAsObject()) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                {
+                    double num = (double)objectWrapper.GetAsObject();
+                    flag = num <= Convert.ToDouble(wrapper.GetAsObject());
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            else if (objectWrapper.IsByte())
+            {
+                flag = ((byte)objectWrapper.GetAsObject()) <= Convert.ToByte(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsDecimal())
+            {
+                flag = ((decimal)objectWrapper.GetAsObject()) <= Convert.ToDecimal(wrapper.GetAsObject());
+            }
+            else if (objectWrapper.IsSByte())
+            {
+                int i = ((sbyte) objectWrapper.GetAsObject()) > Convert.ToSByte(wrapper.GetAsObject()) ? 1 : 0;
+                flag = (i == 0);
+            }
+            else if (objectWrapper.IsSingle())
+            {
+                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                {
+                    flag = ((float)objectWrapper.GetAsObject()) <= Convert.ToSingle(wrapper.GetAsObject());
+                }
+                else
+                    flag = false;
+            }
+            else if (objectWrapper.IsChar())
+            {
+                flag = ((char)objectWrapper.GetAsObject()) <= Convert.ToChar(wrapper.GetAsObject());
+            }
+            else
+            {
+                throw new InvalidOperationException("what is this?");
+            }
+
+            if (flag)
+            {
+                int index = (int)instruction.Operand.GetAsObject();
+                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                vmContext.Pc = destPC;
+            }
+            else
+            {
+                vmContext.Pc++;
+            }
+
+            state = ExecutionState.none;
+        }
+    }
+}

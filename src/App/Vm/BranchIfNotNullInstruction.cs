@@ -1,0 +1,28 @@
+namespace App.Vm
+{
+	/// <summary>
+	/// Branches to the operand target when the popped value is null.
+	/// </summary>
+	public class BranchIfNotNullInstruction : OpcodeHandler
+	{
+		override public string GetOpcodeName()
+		{
+			return this.GetType().Name;
+		}
+		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+			// Non-null falls through to the next instruction; only a null value takes the jump.
+			if (vmContext.Stack.xu().xz() != null)
+			{
+				vmContext.Pc = vmContext.Pc + 1;
+			}
+			else
+			{
+				int target = (int)instruction.Operand.xz();
+				int pc = vmContext.sr(target);
+				vmContext.Pc = pc;
+			}
+			state = ExecutionState.Continue;
+		}
+	}
+}

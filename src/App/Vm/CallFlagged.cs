@@ -1,0 +1,38 @@
+using App.Vm;
+
+namespace App.Vm
+{
+    /// <summary>
+    /// Jumps to the operand's label unless IsHandled is set. In that case it stores the label in
+    /// Mark and jumps to the Depth2 label instead.
+    /// </summary>
+    public class CallFlagged : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            int label = (int)instruction.Operand.GetValue();
+            int target = vmContext.ResolveLabel(label);
+
+            if (vmContext.IsHandled)
+            {
+                vmContext.Mark = label;
+                // A Depth2 of 0 means no target, and Pc is then left unchanged.
+                if (vmContext.Depth2 != 0)
+                {
+                    vmContext.Pc = vmContext.ResolveLabel(vmContext.Depth2);
+                }
+            }
+            else
+            {
+                vmContext.Pc = target;
+            }
+
+            state = ExecutionState.Continue;
+        }
+    }
+}

@@ -1,0 +1,131 @@
+namespace App.Vm
+{
+	/// <summary>
+	/// CLT instruction
+	/// </summary>
+	public class CompareLessThanInstruction : OpcodeHandler
+	{
+		override public string GetOpcodeName()
+		{
+			return this.GetType().Name;
+		}
+		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+		{
+			var right = vmContext.Stack.xu();
+			var left = vmContext.Stack.xu();
+			// Unless both sides are yt or yp, null sorts below everything: null under non-null
+			// pushes 1, and every other pair pushes 0.
+			if (!(left.yt() || left.yp()) || !(right.yt() || right.yp()))
+			{
+				if (left.xz() == null && right.xz() != null)
+				{
+					vmContext.Stack.xr((object)1);
+				}
+				else if (left.xz() != null && right.xz() == null)
+				{
+					vmContext.Stack.xr((object)0);
+				}
+				else
+				{
+					vmContext.Stack.xr((object)0);
+				}
+			}
+			else if (left.yi())
+			{
+				vmContext.Stack.xr((object)((short)left.xz() < System.Convert.ToInt16(right.xz()) ? 1 : 0));
+			}
+			else if (left.yk() && right.yk())
+			{
+				// Both sides are cast directly, so right must be yk too; otherwise the pair falls
+				// through to the tests below.
+				vmContext.Stack.xr((object)((int)left.xz() < (int)right.xz() ? 1 : 0));
+			}
+			else if (left.yl() && right.yl())
+			{
+				vmContext.Stack.xr((object)((long)left.xz() < (long)right.xz() ? 1 : 0));
+			}
+			else if (left.yf())
+			{
+				vmContext.Stack.xr((object)((ushort)left.xz() < System.Convert.ToUInt16(right.xz()) ? 1 : 0));
+			}
+			else if (left.yg())
+			{
+				vmContext.Stack.xr((object)((uint)left.xz() < System.Convert.ToUInt32(right.xz()) ? 1 : 0));
+			}
+			else if (left.yh())
+			{
+				vmContext.Stack.xr((object)((ulong)left.xz() < System.Convert.ToUInt64(right.xz()) ? 1 : 0));
+			}
+			else if (left.yn())
+			{
+				if (double.IsNaN((double)left.xz()) || double.IsNaN(System.Convert.ToDouble(right.xz())))
+				{
+					// Flag bit 4 treats NaN as unordered and pushes 1; otherwise NaN on either
+					// side pushes 0, so 1.0 < NaN gives 0.
+					if ((instruction.Flags & 4u) != 0u)
+					{
+						vmContext.Stack.xr((object)1);
+					}
+					else
+					{
+						vmContext.Stack.xr((object)0);
+					}
+				}
+				else
+				{
+					vmContext.Stack.xr((object)((double)left.xz() < System.Convert.ToDouble(right.xz()) ? 1 : 0));
+				}
+			}
+			else if (left.yd())
+			{
+				vmContext.Stack.xr((object)((byte)left.xz() < System.Convert.ToByte(right.xz()) ? 1 : 0));
+			}
+			else if (left.ym())
+			{
+				// Left must be boxed as decimal; right is converted, so an int right of 5 compares
+				// as 5m.
+				var leftValue = (decimal)left.xz();
+				var rightValue = System.Convert.ToDecimal(right.xz());
+				bool isLess = leftValue < rightValue;
+				vmContext.Stack.xr((object)(isLess ? 1 : 0));
+			}
+			else if (left.ye())
+			{
+				vmContext.Stack.xr((object)((sbyte)left.xz() < System.Convert.ToSByte(right.xz()) ? 1 : 0));
+			}
+			else if (left.ys())
+			{
+				if (float.IsNaN((float)left.xz()) || float.IsNaN(System.Convert.ToSingle(right.xz())))
+				{
+					if ((instruction.Flags & 4u) != 0u)
+					{
+						vmContext.Stack.xr((object)1);
+					}
+					else
+					{
+						vmContext.Stack.xr((object)0);
+					}
+				}
+				else
+				{
+					vmContext.Stack.xr((object)((float)left.xz() < System.Convert.ToSingle(right.xz()) ? 1 : 0));
+				}
+			}
+			else if (left.yo())
+			{
+				vmContext.Stack.xr((object)((char)left.xz() < System.Convert.ToChar(right.xz()) ? 1 : 0));
+			}
+			else if (left.yp())
+			{
+				// yp values compare as bytes, so false under true pushes 1.
+				vmContext.Stack.xr((object)(System.Convert.ToByte(left.xz()) < System.Convert.ToByte(right.xz()) ? 1 : 0));
+			}
+			else
+			{
+				vmContext.Stack.xr((object)0);
+			}
+			state = ExecutionState.Continue;
+			vmContext.Pc++;
+		}
+	}
+}

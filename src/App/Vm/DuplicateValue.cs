@@ -1,0 +1,13 @@
+using App.Vm;
+
+namespace App.Vm
+{
+    public class DuplicateValue : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+
+    }
+}

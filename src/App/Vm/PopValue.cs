@@ -1,0 +1,12 @@
+using App.Vm;
+
+namespace App.Vm
+{
+    public class PopValue : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+    }
+}

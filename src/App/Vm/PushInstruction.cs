@@ -1,0 +1,27 @@
+using App.Vm;
+
+namespace App.Vm
+{
+    /// <summary>
+    /// Pushes the operand itself. The operand must be a StackValue, or the cast throws
+    /// InvalidCastException.
+    /// </summary>
+    public class PushInstruction : OpcodeHandler
+    {
+        public override string GetOpcodeName()
+        {
+            return this.GetType().Name;
+        }
+        public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
+        {
+            EvalStack eval_stack = vmContext.Stack;
+            StackValue opValue = (StackValue)instruction.Operand;
+
+            eval_stack.Push(opValue);
+
+            state = ExecutionState.Continue;
+
+            vmContext.Pc += 1;
+        }
+    }
+}
