@@ -55,6 +55,12 @@ namespace NaviStudioCommon
 			set{ _strDeviceNo = value;}
 		}
 
+		public uint unMapVer
+		{
+			get { return _unMapVer; }
+			set { _unMapVer = value; }
+		}
+
 		private byte _byDataKind;
 		private byte _byDataKindDetail;
 		private DateTime _dtTime;
@@ -62,5 +68,6 @@ namespace NaviStudioCommon
 		private byte _byCompleteType;
 		private uint _uiCCID;
 		private string _strDeviceNo;
+		private uint _unMapVer;
 	}
 }

@@ -23,6 +23,9 @@ namespace NaviStudioCommon
         /// </summary>
         private UInt16 _Year;		//最新地図年
         private string _HudMacAddress; //HUDのMacAddress
+        private byte _CC_KIND;		//データ種別
+        private byte _CC_KIND_DETAIL;	//データ詳細種別
+        private UInt32 _Nation;		//仕向け
 
         /// <summary>
         /// ダウンロード指示
@@ -52,5 +55,38 @@ namespace NaviStudioCommon
         /// ダウンロード指示
         /// </summary>
         private UInt32 _HudaplStatus;
+
+        /// <summary>
+        /// データ種別
+        /// </summary>
+        public byte byCC_KIND
+        {
+            get { return _CC_KIND; }
+            set { _CC_KIND = value; }
+        }
+        /// <summary>
+        /// データ詳細種別
+        /// </summary>
+        public byte byCC_KIND_DETAIL
+        {
+            get { return _CC_KIND_DETAIL; }
+            set { _CC_KIND_DETAIL = value; }
+        }
+        /// <summary>
+        /// 更新データの地図バージョン
+        /// </summary>
+        public UInt32 unMapVer
+        {
+            get { return _MapVer; }
+            set { _MapVer = value; }
+        }
+        /// <summary>
+        /// 仕向け
+        /// </summary>
+        public UInt32 unNation
+        {
+            get { return _Nation; }
+            set { _Nation = value; }
+        }
     }
 }

@@ -71,8 +71,8 @@ namespace NaviStudioCommon
             SetParameterCCIDHead(URI_PARAM.CC_ID, uCCID);
             // Only the first entry's values are sent. The list count just sets how many times they
             // repeat, joined by the parameter name.
-            SetParameterBYTE_Cnt(URI_PARAM.CC_KIND, lstNotifyData[0].byCC_KIND, (uint)lstNotifyData.Count);
-            SetParameterBYTE_Cnt(URI_PARAM.CC_KIND_DETAIL, lstNotifyData[0].byCC_KIND_DETAIL, (uint)lstNotifyData.Count);
+            SetParameterBYTE_Cnt(URI_PARAM.CC_KIND, lstNotifyData[0].byDataKind, (uint)lstNotifyData.Count);
+            SetParameterBYTE_Cnt(URI_PARAM.CC_KIND_DETAIL, lstNotifyData[0].byDataKindDetail, (uint)lstNotifyData.Count);
             SetParameterUINT(URI_PARAM.MAP_VER, lstNotifyData[0].unMapVer, 0);
 
             // No は7桁に0埋めする

@@ -648,32 +648,32 @@ namespace NaviStudioCommon
                 }
                 cUserInfo.strNickName = strData;
 
-                // Base offset for field positions. Records without "devicenum" get one device and
-                // the offset drops to 2, so every later position is one lower.
-                iUserCount = 3;
+                // Position of the "devicenum=N" field. Records without "devicenum" get one device and
+                // the offset drops to 1, so every later position is one lower.
+                iUserCount = 2;
 
                 // バージョン判定
                 iPos2 = strUserRecord.IndexOf("=", 0);
 
                 string versionCheck = "devicenum";
                 if (true == strUserRecord.Contains(versionCheck) && iPos2 != -1 && iPos2 != 0 &&
-                    false == GetItemFromString(strUserRecord, iUserCount, ref strData, "=") )
+                    false == GetItemFromString(strUserRecord, iUserCount, ref strData, ",") )
                 {
                     continue;
                 }
                 else if(true == strUserRecord.Contains(versionCheck))
                 {
                     // 機器番号の個数を格納する
-                    cUserInfo.iDeviceNoCount = int.Parse(strData);
+                    cUserInfo.iDeviceNoCount = int.Parse(strData.Substring(strData.IndexOf("=") + 1));
 
                     // 現在有効な機器番号部分を切り出す
-                    if (GetItemFromString(strUserRecord, iUserCount + 1, ref strData, "=") != true)
+                    if (GetItemFromString(strUserRecord, iUserCount + 1, ref strData, ",") != true)
                     {
                         continue;
                     }
 
                     // 機器番号格納
-                    cUserInfo.iActiveDeviceNo = int.Parse(strData);
+                    cUserInfo.iActiveDeviceNo = int.Parse(strData.Substring(strData.IndexOf("=") + 1));
                 }
                 else
                 {
@@ -681,10 +681,10 @@ namespace NaviStudioCommon
                     cUserInfo.iDeviceNoCount = 1;
 
                     // 現在有効な機器番号部分を切り出す
-                    GetItemFromString(strUserRecord, iUserCount, ref strData, "=");
+                    GetItemFromString(strUserRecord, iUserCount, ref strData, ",");
 
                     // 機器番号格納
-                    cUserInfo.iActiveDeviceNo = int.Parse(strData);
+                    cUserInfo.iActiveDeviceNo = int.Parse(strData.Substring(strData.IndexOf("=") + 1));
                     iUserCount--;
                 }
 
@@ -711,37 +711,36 @@ namespace NaviStudioCommon
                 }
 
                 // ナビ情報のパスを格納する
-                if (GetItemFromString(strUserRecord, iUserCount + 3 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                if (GetItemFromString(strUserRecord, iUserCount + 2 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                 {
                     continue;
                 }
+                string strDataPath = strData;
 
                 // APLコードを格納する
-                if (false == GetItemFromString(strUserRecord, iUserCount + 4 + cUserInfo.iDeviceNoCount, ref strData, ","))
+                if (false == GetItemFromString(strUserRecord, iUserCount + 3 + cUserInfo.iDeviceNoCount, ref strData, ","))
                 {
                     continue;
                 }
-				// Fields after the first come back with their leading separator turned into a
-				// space, hence the Trim.
 				cUserInfo.uiaplcode = Convert.ToUInt32(strData.Trim());
 
 
                 //UserAgent
-                if (GetItemFromString(strUserRecord, iUserCount + 5 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                if (GetItemFromString(strUserRecord, iUserCount + 4 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                 {
                     continue;
                 }
                 cUserInfo.strUserAgent = strData.ToString();
 
                 // SIRIAL_KEY情報の切り出し
-                if (GetItemFromString(strUserRecord, iUserCount + 6 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                if (GetItemFromString(strUserRecord, iUserCount + 5 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                 {
                     continue;
                 }
                 cUserInfo.strSerial_key = strData;
 
                 // メーカ名,製品名切り出し
-                if (GetItemFromString(strUserRecord, iUserCount + 7 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                if (GetItemFromString(strUserRecord, iUserCount + 6 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                 {
                     continue;
                 }
@@ -777,37 +776,37 @@ namespace NaviStudioCommon
                     else
                     {
                         // データパスを格納
-                        cUserInfo.strDataPath = strData;
+                        cUserInfo.strDataPath = strDataPath;
                     }          
                 }
                 else
                 {
                     // データパスを格納
-                    cUserInfo.strDataPath = strData;
+                    cUserInfo.strDataPath = strDataPath;
                 }
 
-                if (iUserCount != 3)
+                if (iUserCount == 2)
                 {
                     // ユーザーが指定した都道府県コード
-                    if (GetItemFromString(strUserRecord, iUserCount + 8 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                    if (GetItemFromString(strUserRecord, iUserCount + 7 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                     {
                         continue;
                     }
                     cUserInfo.uiLongitude = GetUIntFromString(strData);
                     // ユーザーが指定した市町村コード
-                    if (GetItemFromString(strUserRecord, iUserCount + 9 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                    if (GetItemFromString(strUserRecord, iUserCount + 8 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                     {
                         continue;
                     }
                     cUserInfo.uiLatitude = GetUIntFromString(strData);
                     // マップバージョン
-                    if (GetItemFromString(strUserRecord, iUserCount + 10 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                    if (GetItemFromString(strUserRecord, iUserCount + 9 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                     {
                         continue;
                     }
                     cUserInfo.uiMapVersion = GetUIntFromString(strData);
                     // VICS年度
-                    if (GetItemFromString(strUserRecord, iUserCount + 11 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
+                    if (GetItemFromString(strUserRecord, iUserCount + 10 + cUserInfo.iDeviceNoCount, ref strData, ",") != true)
                     {
                         continue;
                     }
@@ -855,7 +854,7 @@ namespace NaviStudioCommon
             {
                 // Fields are counted from 1. Only a one-character cSep can match, because each
                 // character is compared on its own. With "a,b,c," and ",", index 1 gives "a", 2
-                // gives " b", 3 gives " c", and 4 returns false.
+                // gives "b", 3 gives "c", and 4 returns false. An empty field gives " ".
                 if (strInData.Substring(i, 1).Equals(cSep))
                 {
                     iSepCount++;
@@ -918,7 +917,7 @@ namespace NaviStudioCommon
                     }
                     else
                     {
-                        strItem = strItem.Replace( ",", " ");
+                        strItem = strItem.Substring((1 < iIndex) ? cSep.Length : 0).Replace( ",", " ");
                     }
                 }
             }

@@ -18,12 +18,12 @@ namespace App.Vm
 		{
             // The top of the stack is the subtrahend and the value beneath it is the minuend, so
             // pushing 10 then 3 yields 10 - 3 = 7. Swapping these two pops reverses every result.
-            var operand = vmContext.Stack.PopObject();
+            var operand = vmContext.Stack.Pop();
             // The result type always follows this lower value. The top value is converted to it
             // with Convert, which rounds to nearest even and throws OverflowException when out of
             // range. For example, Int32 5 minus Double 2.5 converts 2.5 to 2 and pushes 3, and a
             // Byte minus 300 throws before any subtraction. A null top value converts to zero.
-            var first = vmContext.Stack.PopObject();
+            var first = vmContext.Stack.Pop();
 
             // Bit 8 selects checked arithmetic: an integral or Char result that leaves its type's
             // range throws OverflowException instead of wrapping. It has no effect on Double and
@@ -36,29 +36,29 @@ namespace App.Vm
                 if ((instruction.Flags & 4u) != 0)
                 {
                     if (first.IsInt16()) {
-                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt16)((Int16)first.GetValue() - Convert.ToInt16(operand.GetValue()))));
                     } else if (first.IsInt32()) {
-                        vmContext.Stack.PushObject(checked((UInt32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt32)((Int32)first.GetValue() - Convert.ToInt32(operand.GetValue()))));
                     } else if (first.IsInt64()) {
-                        vmContext.Stack.PushObject(checked((UInt64)((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt64)((Int64)first.GetValue() - Convert.ToInt64(operand.GetValue()))));
                     } else if (first.IsUInt16()) {
-                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt16)((UInt16)first.GetValue() - Convert.ToUInt16(operand.GetValue()))));
                     } else if (first.IsUInt32()) {
-                        vmContext.Stack.PushObject(checked((UInt32)((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt32)((UInt32)first.GetValue() - Convert.ToUInt32(operand.GetValue()))));
                     } else if (first.IsUInt64()) {
-                        vmContext.Stack.PushObject(checked((UInt64)((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt64)((UInt64)first.GetValue() - Convert.ToUInt64(operand.GetValue()))));
                     } else if (first.IsDouble()) {
-                        vmContext.Stack.PushObject(checked((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Double)((Double)first.GetValue() - Convert.ToDouble(operand.GetValue()))));
                     } else if (first.IsByte()) {
-                        vmContext.Stack.PushObject(checked((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Byte)((Byte)first.GetValue() - Convert.ToByte(operand.GetValue()))));
                     } else if (first.IsDecimal()) {
-                        vmContext.Stack.PushObject(checked(((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked(((Decimal)first.GetValue() - Convert.ToDecimal(operand.GetValue()))));
                     } else if (first.IsSByte()) {
-                        vmContext.Stack.PushObject(checked((Byte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Byte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue()))));
                     } else if (first.IsSingle()) {
-                        vmContext.Stack.PushObject(checked((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Single)((Single)first.GetValue() - Convert.ToSingle(operand.GetValue()))));
                     } else if (first.IsChar()) {
-                        vmContext.Stack.PushObject(checked((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Char)((Char)first.GetValue() - Convert.ToChar(operand.GetValue()))));
                     } else
                         throw new InvalidOperationException("unsupport operation!");
                 }
@@ -66,56 +66,56 @@ namespace App.Vm
                 {
                     if (first.IsInt16())
                     {
-                        Int16 a = (Int16)first.GetAsObject(); var b = operand;
-                        vmContext.Stack.PushObject(checked((Int16)(a - Convert.ToInt16(b.GetAsObject()))));
+                        Int16 a = (Int16)first.GetValue(); var b = operand;
+                        vmContext.Stack.Push(checked((Int16)(a - Convert.ToInt16(b.GetValue()))));
                     }
                     else if (first.IsInt32())
                     {
-                        vmContext.Stack.PushObject(checked((Int32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Int32)((Int32)first.GetValue() - Convert.ToInt32(operand.GetValue()))));
                     }
                     else if (first.IsInt64())
                     {
-                        vmContext.Stack.PushObject(checked((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject())));
+                        vmContext.Stack.Push(checked((Int64)first.GetValue() - Convert.ToInt64(operand.GetValue())));
                     }
                     else if (first.IsUInt16())
                     {
-                        vmContext.Stack.PushObject(checked((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((UInt16)((UInt16)first.GetValue() - Convert.ToUInt16(operand.GetValue()))));
                     }
                     else if (first.IsUInt32())
                     {
-                        vmContext.Stack.PushObject(checked((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject())));
+                        vmContext.Stack.Push(checked((UInt32)first.GetValue() - Convert.ToUInt32(operand.GetValue())));
                     }
                     else if (first.IsUInt64())
                     {
-                        vmContext.Stack.PushObject(checked((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject())));
+                        vmContext.Stack.Push(checked((UInt64)first.GetValue() - Convert.ToUInt64(operand.GetValue())));
                     }
                     else if (first.IsDouble())
                     {
                         // No checked context is needed here: Double subtraction never throws, and
                         // overflow gives infinity.
-                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                        vmContext.Stack.Push((Double)((Double)first.GetValue() - Convert.ToDouble(operand.GetValue())));
                     }
                     else if (first.IsByte())
                     {
-                        vmContext.Stack.PushObject(checked((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Byte)((Byte)first.GetValue() - Convert.ToByte(operand.GetValue()))));
                     }
                     else if (first.IsDecimal())
                     {
                         // Decimal subtraction throws OverflowException on an out-of-range result
                         // with or without checked.
-                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                        vmContext.Stack.Push((Decimal)first.GetValue() - Convert.ToDecimal(operand.GetValue()));
                     }
                     else if (first.IsSByte())
                     {
-                        vmContext.Stack.PushObject(checked((SByte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((SByte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue()))));
                     }
                     else if (first.IsSingle())
                     {
-                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                        vmContext.Stack.Push((Single)((Single)first.GetValue() - Convert.ToSingle(operand.GetValue())));
                     }
                     else if (first.IsChar())
                     {
-                        vmContext.Stack.PushObject(checked((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject()))));
+                        vmContext.Stack.Push(checked((Char)((Char)first.GetValue() - Convert.ToChar(operand.GetValue()))));
                     } else 
                         throw new InvalidOperationException("unsupport operation!");
                 }
@@ -127,58 +127,58 @@ namespace App.Vm
                 if ((instruction.Flags & 4u) != 0)
                 {
                     if (first.IsInt16()) {
-                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt16)((Int16)first.GetValue() - Convert.ToInt16(operand.GetValue())));
                     } else if (first.IsInt32()) {
-                        vmContext.Stack.PushObject((UInt32)((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt32)((Int32)first.GetValue() - Convert.ToInt32(operand.GetValue())));
                     } else if (first.IsInt64()) {
-                        vmContext.Stack.PushObject((UInt64)((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt64)((Int64)first.GetValue() - Convert.ToInt64(operand.GetValue())));
                     } else if (first.IsUInt16()) {
-                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt16)((UInt16)first.GetValue() - Convert.ToUInt16(operand.GetValue())));
                     } else if (first.IsUInt32()) {
-                        vmContext.Stack.PushObject((UInt32)((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt32)((UInt32)first.GetValue() - Convert.ToUInt32(operand.GetValue())));
                     } else if (first.IsUInt64()) {
-                        vmContext.Stack.PushObject((UInt64)((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt64)((UInt64)first.GetValue() - Convert.ToUInt64(operand.GetValue())));
                     } else if (first.IsDouble()) {
-                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                        vmContext.Stack.Push((Double)((Double)first.GetValue() - Convert.ToDouble(operand.GetValue())));
                     } else if (first.IsByte()) {
-                        vmContext.Stack.PushObject((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject())));
+                        vmContext.Stack.Push((Byte)((Byte)first.GetValue() - Convert.ToByte(operand.GetValue())));
                     } else if (first.IsDecimal()) {
-                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                        vmContext.Stack.Push((Decimal)first.GetValue() - Convert.ToDecimal(operand.GetValue()));
                     } else if (first.IsSByte()) {
-                        vmContext.Stack.PushObject((Byte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject())));
+                        vmContext.Stack.Push((Byte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue())));
                     } else if (first.IsSingle()) {
-                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                        vmContext.Stack.Push((Single)((Single)first.GetValue() - Convert.ToSingle(operand.GetValue())));
                     } else if (first.IsChar()) {
-                        vmContext.Stack.PushObject((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject())));
+                        vmContext.Stack.Push((Char)((Char)first.GetValue() - Convert.ToChar(operand.GetValue())));
                     } else 
                         throw new InvalidOperationException("unsupport operation!");
                 }
                 else
                 {
                     if (first.IsInt16()) {
-                        vmContext.Stack.PushObject((Int16)((Int16)first.GetAsObject() - Convert.ToInt16(operand.GetAsObject())));
+                        vmContext.Stack.Push((Int16)((Int16)first.GetValue() - Convert.ToInt16(operand.GetValue())));
                     } else if (first.IsInt32()) {
-                        vmContext.Stack.PushObject((Int32)first.GetAsObject() - Convert.ToInt32(operand.GetAsObject()));
+                        vmContext.Stack.Push((Int32)first.GetValue() - Convert.ToInt32(operand.GetValue()));
                     } else if (first.IsInt64()) {
-                        vmContext.Stack.PushObject((Int64)first.GetAsObject() - Convert.ToInt64(operand.GetAsObject()));
+                        vmContext.Stack.Push((Int64)first.GetValue() - Convert.ToInt64(operand.GetValue()));
                     } else if (first.IsUInt16()) {
-                        vmContext.Stack.PushObject((UInt16)((UInt16)first.GetAsObject() - Convert.ToUInt16(operand.GetAsObject())));
+                        vmContext.Stack.Push((UInt16)((UInt16)first.GetValue() - Convert.ToUInt16(operand.GetValue())));
                     } else if (first.IsUInt32()) {
-                        vmContext.Stack.PushObject((UInt32)first.GetAsObject() - Convert.ToUInt32(operand.GetAsObject()));
+                        vmContext.Stack.Push((UInt32)first.GetValue() - Convert.ToUInt32(operand.GetValue()));
                     } else if (first.IsUInt64()) {
-                        vmContext.Stack.PushObject((UInt64)first.GetAsObject() - Convert.ToUInt64(operand.GetAsObject()));
+                        vmContext.Stack.Push((UInt64)first.GetValue() - Convert.ToUInt64(operand.GetValue()));
                     } else if (first.IsDouble()) {
-                        vmContext.Stack.PushObject((Double)((Double)first.GetAsObject() - Convert.ToDouble(operand.GetAsObject())));
+                        vmContext.Stack.Push((Double)((Double)first.GetValue() - Convert.ToDouble(operand.GetValue())));
                     } else if (first.IsByte()) {
-                        vmContext.Stack.PushObject((Byte)((Byte)first.GetAsObject() - Convert.ToByte(operand.GetAsObject())));
+                        vmContext.Stack.Push((Byte)((Byte)first.GetValue() - Convert.ToByte(operand.GetValue())));
                     } else if (first.IsDecimal()) {
-                        vmContext.Stack.PushObject((Decimal)first.GetAsObject() - Convert.ToDecimal(operand.GetAsObject()));
+                        vmContext.Stack.Push((Decimal)first.GetValue() - Convert.ToDecimal(operand.GetValue()));
                     } else if (first.IsSByte()) {
-                        vmContext.Stack.PushObject((SByte)(SByte)((SByte)first.GetAsObject() - Convert.ToSByte(operand.GetAsObject())));
+                        vmContext.Stack.Push((SByte)(SByte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue())));
                     } else if (first.IsSingle()) {
-                        vmContext.Stack.PushObject((Single)((Single)first.GetAsObject() - Convert.ToSingle(operand.GetAsObject())));
+                        vmContext.Stack.Push((Single)((Single)first.GetValue() - Convert.ToSingle(operand.GetValue())));
                     } else if (first.IsChar()) {
-                        vmContext.Stack.PushObject((Char)((Char)first.GetAsObject() - Convert.ToChar(operand.GetAsObject())));
+                        vmContext.Stack.Push((Char)((Char)first.GetValue() - Convert.ToChar(operand.GetValue())));
                     } else 
                         throw new InvalidOperationException("unsupport operation!");
                 }
@@ -186,7 +186,7 @@ namespace App.Vm
 
 			// Pc advances only after a successful push. An exception from any branch leaves Pc on
 			// this instruction with both operands already popped.
-			state = ExecutionState.none;
+			state = ExecutionState.Continue;
 			vmContext.Pc++;
 		}
 	}
@@ -207,12 +207,12 @@ namespace App.Vm
 		{
 			// The operand is a metadata token, and it is resolved only against the module that
 			// defines this class.
-			int typeToken = (int)instruction.Operand.GetAsObject();
+			int typeToken = (int)instruction.Operand.GetValue();
 			// ResolveType throws for a token that does not name a type in that module. This
 			// happens before the pop and outside the try below, so the stack is left as it was.
 			Type targetType = typeof(ConvertTypeOperation).Module.ResolveType(typeToken);
-			StackValue wrapper = vmContext.Stack.PopObject();
-			object value = wrapper.GetAsObject();
+			StackValue wrapper = vmContext.Stack.Pop();
+			object value = wrapper.GetValue();
 			if (targetType != null)
 			{
 				// Every conversion failure is swallowed, for example "abc" to Int32 or null to a
@@ -236,8 +236,8 @@ namespace App.Vm
 				{
 				}
 			}
-			vmContext.Stack.PushObject(value);
-			state = ExecutionState.none;
+			vmContext.Stack.Push(value);
+			state = ExecutionState.Continue;
 			vmContext.Pc++;
 		}
 	}
@@ -256,7 +256,7 @@ namespace App.Vm
 		/// </summary>
 		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			state = ExecutionState.none;
+			state = ExecutionState.Continue;
 			vmContext.Pc++;
 		}
 	}
@@ -313,32 +313,32 @@ namespace App.Vm
 		{
 			// This operand is an index passed to ResolveIL2DREFType, not the metadata token that
 			// ConvertTypeOperation resolves.
-			int typeIndex = (int)instruction.Operand.GetAsObject();
+			int typeIndex = (int)instruction.Operand.GetValue();
 			Type type = ResolveIL2DREFType(typeIndex);
-			StackValue wrapper = vmContext.Stack.PopObject();
-			object objectWrapper = wrapper.GetAsObject();
+			StackValue wrapper = vmContext.Stack.Pop();
+			object objectWrapper = wrapper.GetValue();
 			// A null is re-wrapped in a new StackValue, while the other branches push the raw
 			// unwrapped object.
 			if (objectWrapper == null)
 			{
-				vmContext.Stack.PushObject(new StackValue(null));
+				vmContext.Stack.Push(new StackValue(null));
 			}
 			else if (type.GetType().IsAssignableFrom(objectWrapper.GetType()))
 			{
-				vmContext.Stack.PushObject(objectWrapper);
+				vmContext.Stack.Push(objectWrapper);
 			}
 			else
 			{
                 try
                 {
-                    vmContext.Stack.PushObject(objectWrapper);
+                    vmContext.Stack.Push(objectWrapper);
                 }
                 catch (InvalidCastException)
                 {
                     throw new InvalidCastException(string.Format("Invalid casting {0} to {1}", objectWrapper, type));
                 }
 			}
-			state = ExecutionState.none;
+			state = ExecutionState.Continue;
 			vmContext.Pc++;
 		}
 	}
@@ -356,8 +356,8 @@ namespace App.Vm
         /// </summary>
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            StackValue wrapper = vmContext.Stack.PopObject();
-            StackValue objectWrapper = vmContext.Stack.PopObject();
+            StackValue wrapper = vmContext.Stack.Pop();
+            StackValue objectWrapper = vmContext.Stack.Pop();
             bool flag = false;
             // The comparison dispatches on the type of the left (lower) value, and the right value
             // is converted to that type with Convert. So Int32 2 equals Double 2.4 after rounding,
@@ -366,34 +366,34 @@ namespace App.Vm
             // comparing unequal.
             if (objectWrapper.IsInt16())
             {
-                flag = (((short)objectWrapper.GetAsObject()) == Convert.ToInt16(wrapper.GetAsObject()));
+                flag = (((short)objectWrapper.GetValue()) == Convert.ToInt16(wrapper.GetValue()));
             } else if (objectWrapper.IsInt32())
             {
-                flag = ((int) objectWrapper.GetAsObject()) == Convert.ToInt32(wrapper.GetAsObject());
+                flag = ((int) objectWrapper.GetValue()) == Convert.ToInt32(wrapper.GetValue());
             }
             else if (objectWrapper.IsInt64())
             {
-                flag = (((long) objectWrapper.GetAsObject()) == Convert.ToInt64(wrapper.GetAsObject()));
+                flag = (((long) objectWrapper.GetValue()) == Convert.ToInt64(wrapper.GetValue()));
             }
             else if (objectWrapper.IsUInt16())
             {
-                flag = (((ushort) objectWrapper.GetAsObject()) == Convert.ToUInt16(wrapper.GetAsObject()));
+                flag = (((ushort) objectWrapper.GetValue()) == Convert.ToUInt16(wrapper.GetValue()));
             }
             else if (objectWrapper.IsUInt32())
             {
-                flag = (((uint) objectWrapper.GetAsObject()) == Convert.ToUInt32(wrapper.GetAsObject()));
+                flag = (((uint) objectWrapper.GetValue()) == Convert.ToUInt32(wrapper.GetValue()));
             }
             else if (objectWrapper.IsUInt64())
             {
-                flag = (((ulong) objectWrapper.GetAsObject()) == Convert.ToUInt64(wrapper.GetAsObject()));
+                flag = (((ulong) objectWrapper.GetValue()) == Convert.ToUInt64(wrapper.GetValue()));
             }
             else if (objectWrapper.IsDouble())
             {
-                double num = (double) objectWrapper.GetAsObject();
+                double num = (double) objectWrapper.GetValue();
                 // A NaN on either side never matches, which agrees with IEEE comparison.
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
                 {
-                    flag = num == Convert.ToDouble(wrapper.GetAsObject());
+                    flag = num == Convert.ToDouble(wrapper.GetValue());
                 }
                 else
                 {
@@ -402,49 +402,49 @@ namespace App.Vm
             }
             else if (objectWrapper.IsByte())
             {
-                flag = (((byte)objectWrapper.GetAsObject()) == Convert.ToByte(wrapper.GetAsObject()));
+                flag = (((byte)objectWrapper.GetValue()) == Convert.ToByte(wrapper.GetValue()));
             }
             else if (objectWrapper.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetAsObject()) == Convert.ToDecimal(wrapper.GetAsObject());
+                flag = ((decimal)objectWrapper.GetValue()) == Convert.ToDecimal(wrapper.GetValue());
             }
             else if (objectWrapper.IsSByte())
             {
-                flag = (((sbyte)objectWrapper.GetAsObject()) == Convert.ToSByte(wrapper.GetAsObject()));
+                flag = (((sbyte)objectWrapper.GetValue()) == Convert.ToSByte(wrapper.GetValue()));
             }
             else if (objectWrapper.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
                 {
-                    flag = (((float)objectWrapper.GetAsObject()) == Convert.ToSingle(wrapper.GetAsObject()));
+                    flag = (((float)objectWrapper.GetValue()) == Convert.ToSingle(wrapper.GetValue()));
                 } else 
                     flag = false;
             } else if (objectWrapper.IsChar())
             {
-                flag = (((char) objectWrapper.GetAsObject()) == Convert.ToChar(wrapper.GetAsObject()));
+                flag = (((char) objectWrapper.GetValue()) == Convert.ToChar(wrapper.GetValue()));
             } else
             {
                 // Other types compare with object ==, which compares references. Two distinct
                 // strings with the same text, or two separately boxed values, are unequal here.
-                flag = (objectWrapper.GetAsObject()) == (wrapper.GetAsObject());
+                flag = (objectWrapper.GetValue()) == (wrapper.GetValue());
             }
 
-            object object1 = wrapper.GetAsObject();
-            object object2 = objectWrapper.GetAsObject();
+            object object1 = wrapper.GetValue();
+            object object2 = objectWrapper.GetValue();
             // Two null values always count as equal and take the jump.
             if (flag || (object1 == null && object2 == null))
             {
                 // The operand is a label index. The lookup table turns it into an absolute
                 // position, which replaces Pc rather than being added to it.
-                int index = (int)instruction.Operand.GetAsObject();
-                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                int index = (int)instruction.Operand.GetValue();
+                int destPC = vmContext.ResolveLabel(index);
                 vmContext.Pc = destPC;
             }
             else
             {
                 vmContext.Pc++;
             }
-            state = ExecutionState.none;
+            state = ExecutionState.Continue;
         }
     }
 
@@ -461,40 +461,40 @@ namespace App.Vm
         /// </summary>
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            StackValue wrapper = vmContext.Stack.PopObject();
-            StackValue objectWrapper = vmContext.Stack.PopObject();
+            StackValue wrapper = vmContext.Stack.Pop();
+            StackValue objectWrapper = vmContext.Stack.Pop();
             bool flag = false;
             if (objectWrapper.IsInt16())
             {
-                flag = ((short)objectWrapper.GetAsObject()) > Convert.ToInt16(wrapper.GetAsObject());
+                flag = ((short)objectWrapper.GetValue()) > Convert.ToInt16(wrapper.GetValue());
             }
             else if (objectWrapper.IsInt32())
             {
-                flag = ((int)objectWrapper.GetAsObject()) > Convert.ToInt32(wrapper.GetAsObject());
+                flag = ((int)objectWrapper.GetValue()) > Convert.ToInt32(wrapper.GetValue());
             }
             else if (objectWrapper.IsInt64())
             {
-                flag = ((long)objectWrapper.GetAsObject()) > Convert.ToInt64(wrapper.GetAsObject());
+                flag = ((long)objectWrapper.GetValue()) > Convert.ToInt64(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt16())
             {
-                flag = ((ushort)objectWrapper.GetAsObject()) > Convert.ToUInt16(wrapper.GetAsObject());
+                flag = ((ushort)objectWrapper.GetValue()) > Convert.ToUInt16(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt32())
             {
-                flag = ((uint)objectWrapper.GetAsObject()) > Convert.ToUInt32(wrapper.GetAsObject());
+                flag = ((uint)objectWrapper.GetValue()) > Convert.ToUInt32(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt64())
             {
-                flag = ((ulong)objectWrapper.GetAsObject()) > Convert.ToUInt64(wrapper.GetAsObject());
+                flag = ((ulong)objectWrapper.GetValue()) > Convert.ToUInt64(wrapper.GetValue());
             }
             else if (objectWrapper.IsDouble())
             {
-                double num = (double)objectWrapper.GetAsObject();
+                double num = (double)objectWrapper.GetValue();
                 // A NaN on either side makes the ordering false, so no jump is taken.
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
                 {
-                    flag = num > Convert.ToDouble(wrapper.GetAsObject());
+                    flag = num > Convert.ToDouble(wrapper.GetValue());
                 }
                 else
                 {
@@ -503,28 +503,28 @@ namespace App.Vm
             }
             else if (objectWrapper.IsByte())
             {
-                flag = ((byte)objectWrapper.GetAsObject()) > Convert.ToByte(wrapper.GetAsObject());
+                flag = ((byte)objectWrapper.GetValue()) > Convert.ToByte(wrapper.GetValue());
             }
             else if (objectWrapper.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetAsObject()) > Convert.ToDecimal(wrapper.GetAsObject());
+                flag = ((decimal)objectWrapper.GetValue()) > Convert.ToDecimal(wrapper.GetValue());
             }
             else if (objectWrapper.IsSByte())
             {
-                flag = ((sbyte)objectWrapper.GetAsObject()) > Convert.ToSByte(wrapper.GetAsObject());
+                flag = ((sbyte)objectWrapper.GetValue()) > Convert.ToSByte(wrapper.GetValue());
             }
             else if (objectWrapper.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
                 {
-                    flag = (((float)objectWrapper.GetAsObject()) > Convert.ToSingle(wrapper.GetAsObject()));
+                    flag = (((float)objectWrapper.GetValue()) > Convert.ToSingle(wrapper.GetValue()));
                 }
                 else
                     flag = false;
             }
             else if (objectWrapper.IsChar())
             {
-                flag = ((char)objectWrapper.GetAsObject()) > Convert.ToChar(wrapper.GetAsObject());
+                flag = ((char)objectWrapper.GetValue()) > Convert.ToChar(wrapper.GetValue());
             }
             else
             {
@@ -535,15 +535,15 @@ namespace App.Vm
 
             if (flag)
             {
-                int index = (int)instruction.Operand.GetAsObject();
-                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                int index = (int)instruction.Operand.GetValue();
+                int destPC = vmContext.ResolveLabel(index);
                 vmContext.Pc = destPC;
             }
             else
             {
                 vmContext.Pc++;
             }
-            state = ExecutionState.none;
+            state = ExecutionState.Continue;
         }
     }
 
@@ -557,43 +557,43 @@ namespace App.Vm
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
             // The value pushed first is the left side, so the test is left >= right.
-            StackValue wrapper = vmContext.Stack.PopObject();
-            StackValue startToCheckObject = vmContext.Stack.PopObject();
+            StackValue wrapper = vmContext.Stack.Pop();
+            StackValue startToCheckObject = vmContext.Stack.Pop();
             bool flag = false;
             if (startToCheckObject.IsInt16())
             {
-                flag = ((short)startToCheckObject.GetAsObject()) >= Convert.ToInt16(wrapper.GetAsObject());
+                flag = ((short)startToCheckObject.GetValue()) >= Convert.ToInt16(wrapper.GetValue());
             }
             else if (startToCheckObject.IsInt32())
             {
-                flag = ((int)startToCheckObject.GetAsObject()) >= Convert.ToInt32(wrapper.GetAsObject());
+                flag = ((int)startToCheckObject.GetValue()) >= Convert.ToInt32(wrapper.GetValue());
             }
             else if (startToCheckObject.IsInt64())
             {
-                flag = ((long)startToCheckObject.GetAsObject()) >= Convert.ToInt64(wrapper.GetAsObject());
+                flag = ((long)startToCheckObject.GetValue()) >= Convert.ToInt64(wrapper.GetValue());
             }
             else if (startToCheckObject.IsUInt16())
             {
-                flag = ((ushort)startToCheckObject.GetAsObject()) >= Convert.ToUInt16(wrapper.GetAsObject());
+                flag = ((ushort)startToCheckObject.GetValue()) >= Convert.ToUInt16(wrapper.GetValue());
             }
             else if (startToCheckObject.IsUInt32())
             {
                 // For integers, !(a < b) is the same as a >= b, so this branch agrees with the
                 // others. The same holds for the SByte branch below and the inverted test in
                 // LessOrEqualOperation.
-                int i = ((uint) startToCheckObject.GetAsObject()) < Convert.ToUInt32(wrapper.GetAsObject()) ? 1 : 0;
+                int i = ((uint) startToCheckObject.GetValue()) < Convert.ToUInt32(wrapper.GetValue()) ? 1 : 0;
                 flag = (i == 0); 
             }
             else if (startToCheckObject.IsUInt64())
             {
-                flag = ((ulong)startToCheckObject.GetAsObject()) >= Convert.ToUInt64(wrapper.GetAsObject());
+                flag = ((ulong)startToCheckObject.GetValue()) >= Convert.ToUInt64(wrapper.GetValue());
             }
             else if (startToCheckObject.IsDouble())
             {
-                double num = (double)startToCheckObject.GetAsObject();
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                double num = (double)startToCheckObject.GetValue();
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
                 {
-                    flag = num >= Convert.ToDouble(wrapper.GetAsObject());
+                    flag = num >= Convert.ToDouble(wrapper.GetValue());
                 }
                 else
                 {
@@ -602,29 +602,29 @@ namespace App.Vm
             }
             else if (startToCheckObject.IsByte())
             {
-                flag = ((byte)startToCheckObject.GetAsObject()) >= Convert.ToByte(wrapper.GetAsObject());
+                flag = ((byte)startToCheckObject.GetValue()) >= Convert.ToByte(wrapper.GetValue());
             }
             else if (startToCheckObject.IsDecimal())
             {
-                flag = ((decimal)startToCheckObject.GetAsObject()) >= Convert.ToDecimal(wrapper.GetAsObject());
+                flag = ((decimal)startToCheckObject.GetValue()) >= Convert.ToDecimal(wrapper.GetValue());
             }
             else if (startToCheckObject.IsSByte())
             {
-                int i = ((sbyte) startToCheckObject.GetAsObject()) < Convert.ToSByte(wrapper.GetAsObject()) ? 1 : 0;
+                int i = ((sbyte) startToCheckObject.GetValue()) < Convert.ToSByte(wrapper.GetValue()) ? 1 : 0;
                 flag = (i == 0);
             }
             else if (startToCheckObject.IsSingle())
             {
-                if (!float.IsNaN((float)startToCheckObject.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                if (!float.IsNaN((float)startToCheckObject.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
                 {
-                    flag = ((float)startToCheckObject.GetAsObject()) >= Convert.ToSingle(wrapper.GetAsObject());
+                    flag = ((float)startToCheckObject.GetValue()) >= Convert.ToSingle(wrapper.GetValue());
                 }
                 else
                     flag = false;
             }
             else if (startToCheckObject.IsChar())
             {
-                flag = ((char)startToCheckObject.GetAsObject()) >= Convert.ToChar(wrapper.GetAsObject());
+                flag = ((char)startToCheckObject.GetValue()) >= Convert.ToChar(wrapper.GetValue());
             }
             else
             {
@@ -633,15 +633,15 @@ namespace App.Vm
 
             if (flag)
             {
-                int index = (int)instruction.Operand.GetAsObject();
-                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                int index = (int)instruction.Operand.GetValue();
+                int destPC = vmContext.ResolveLabel(index);
                 vmContext.Pc = destPC;
             }
             else
             {
                 vmContext.Pc++;
             }
-            state = ExecutionState.none;
+            state = ExecutionState.Continue;
         }
     }
 
@@ -655,41 +655,41 @@ namespace App.Vm
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
             // The value pushed first is the left side, so the test is left <= right.
-            StackValue wrapper = vmContext.Stack.PopObject();
-            StackValue objectWrapper = vmContext.Stack.PopObject();
+            StackValue wrapper = vmContext.Stack.Pop();
+            StackValue objectWrapper = vmContext.Stack.Pop();
             bool flag = false;
             if (objectWrapper.IsInt16())
             {
-                flag = ((short)objectWrapper.GetAsObject()) <= Convert.ToInt16(wrapper.GetAsObject());
+                flag = ((short)objectWrapper.GetValue()) <= Convert.ToInt16(wrapper.GetValue());
             }
             else if (objectWrapper.IsInt32())
             {
-                flag = ((int)objectWrapper.GetAsObject()) <= Convert.ToInt32(wrapper.GetAsObject());
+                flag = ((int)objectWrapper.GetValue()) <= Convert.ToInt32(wrapper.GetValue());
             }
             else if (objectWrapper.IsInt64())
             {
-                flag = ((long)objectWrapper.GetAsObject()) <= Convert.ToInt64(wrapper.GetAsObject());
+                flag = ((long)objectWrapper.GetValue()) <= Convert.ToInt64(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt16())
             {
-                flag = ((ushort)objectWrapper.GetAsObject()) <= Convert.ToUInt16(wrapper.GetAsObject());
+                flag = ((ushort)objectWrapper.GetValue()) <= Convert.ToUInt16(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt32())
             {
-                flag = ((uint)objectWrapper.GetAsObject()) <= Convert.ToUInt32(wrapper.GetAsObject());
+                flag = ((uint)objectWrapper.GetValue()) <= Convert.ToUInt32(wrapper.GetValue());
             }
             else if (objectWrapper.IsUInt64())
             {
-                flag = ((ulong)objectWrapper.GetAsObject()) <= Convert.ToUInt64(wrapper.GetAsObject());
+                flag = ((ulong)objectWrapper.GetValue()) <= Convert.ToUInt64(wrapper.GetValue());
             }
             else if (objectWrapper.IsDouble())
             {
                 // A NaN on either side makes <= false, even when both are NaN, so no jump is
                 // taken.
-                if (!double.IsNaN((double)objectWrapper.GetAsObject()) && !double.IsNaN(Convert.ToDouble(wrapper.GetAsObject())))
+                if (!double.IsNaN((double)objectWrapper.GetValue()) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
                 {
-                    double num = (double)objectWrapper.GetAsObject();
-                    flag = num <= Convert.ToDouble(wrapper.GetAsObject());
+                    double num = (double)objectWrapper.GetValue();
+                    flag = num <= Convert.ToDouble(wrapper.GetValue());
                 }
                 else
                 {
@@ -698,29 +698,29 @@ namespace App.Vm
             }
             else if (objectWrapper.IsByte())
             {
-                flag = ((byte)objectWrapper.GetAsObject()) <= Convert.ToByte(wrapper.GetAsObject());
+                flag = ((byte)objectWrapper.GetValue()) <= Convert.ToByte(wrapper.GetValue());
             }
             else if (objectWrapper.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetAsObject()) <= Convert.ToDecimal(wrapper.GetAsObject());
+                flag = ((decimal)objectWrapper.GetValue()) <= Convert.ToDecimal(wrapper.GetValue());
             }
             else if (objectWrapper.IsSByte())
             {
-                int i = ((sbyte) objectWrapper.GetAsObject()) > Convert.ToSByte(wrapper.GetAsObject()) ? 1 : 0;
+                int i = ((sbyte) objectWrapper.GetValue()) > Convert.ToSByte(wrapper.GetValue()) ? 1 : 0;
                 flag = (i == 0);
             }
             else if (objectWrapper.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetAsObject()) && !float.IsNaN(Convert.ToSingle(wrapper.GetAsObject())))
+                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
                 {
-                    flag = ((float)objectWrapper.GetAsObject()) <= Convert.ToSingle(wrapper.GetAsObject());
+                    flag = ((float)objectWrapper.GetValue()) <= Convert.ToSingle(wrapper.GetValue());
                 }
                 else
                     flag = false;
             }
             else if (objectWrapper.IsChar())
             {
-                flag = ((char)objectWrapper.GetAsObject()) <= Convert.ToChar(wrapper.GetAsObject());
+                flag = ((char)objectWrapper.GetValue()) <= Convert.ToChar(wrapper.GetValue());
             }
             else
             {
@@ -729,8 +729,8 @@ namespace App.Vm
 
             if (flag)
             {
-                int index = (int)instruction.Operand.GetAsObject();
-                int destPC = vmContext.getProgramCounterPositionFromLookupTable(index);
+                int index = (int)instruction.Operand.GetValue();
+                int destPC = vmContext.ResolveLabel(index);
                 vmContext.Pc = destPC;
             }
             else
@@ -738,7 +738,7 @@ namespace App.Vm
                 vmContext.Pc++;
             }
 
-            state = ExecutionState.none;
+            state = ExecutionState.Continue;
         }
     }
 }

@@ -11,16 +11,16 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			var top = vmContext.Stack.xu();
-			object value = top.xz();
-			// yp and yt are tested before null, and Convert maps null to false or 0, so a null of
+			var top = vmContext.Stack.Pop();
+			object value = top.GetValue();
+			// Boolean and numeric are tested before null, and Convert maps null to false or 0, so a null of
 			// either kind does not jump.
 			bool isTrue = false;
-			if (top.yp())
+			if (top.IsBoolean())
 			{
 				isTrue = System.Convert.ToBoolean(value);
 			}
-			else if (top.yt())
+			else if (top.IsNumeric())
 			{
 				isTrue = System.Convert.ToInt32(value) != 0;
 			}
@@ -31,9 +31,9 @@ namespace App.Vm
 			}
 			if (isTrue)
 			{
-				object operand = instruction.Operand.xz();
+				object operand = instruction.Operand.GetValue();
 				int target = (int)operand;
-				int pc = vmContext.sr(target);
+				int pc = vmContext.ResolveLabel(target);
 				vmContext.Pc = pc;
 			}
 			else

@@ -14,85 +14,85 @@ namespace App.Vm
 		/// </summary>
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			var right = vmContext.Stack.xu();
-			var left = vmContext.Stack.xu();
+			var right = vmContext.Stack.Pop();
+			var left = vmContext.Stack.Pop();
 			var result = false;
-			if (left.yi())
+			if (left.IsInt16())
 			{
-				result = (short)left.xz() == System.Convert.ToInt16(right.xz());
+				result = (short)left.GetValue() == System.Convert.ToInt16(right.GetValue());
 			}
-			else if (left.yk())
+			else if (left.IsInt32())
 			{
-				result = (int)left.xz() == System.Convert.ToInt32(right.xz());
+				result = (int)left.GetValue() == System.Convert.ToInt32(right.GetValue());
 			}
-			else if (left.yl())
+			else if (left.IsInt64())
 			{
-				result = (long)left.xz() == System.Convert.ToInt64(right.xz());
+				result = (long)left.GetValue() == System.Convert.ToInt64(right.GetValue());
 			}
-			else if (left.yf())
+			else if (left.IsUInt16())
 			{
-				result = (ushort)left.xz() == System.Convert.ToUInt16(right.xz());
+				result = (ushort)left.GetValue() == System.Convert.ToUInt16(right.GetValue());
 			}
-			else if (left.yg())
+			else if (left.IsUInt32())
 			{
-				result = (uint)left.xz() == System.Convert.ToUInt32(right.xz());
+				result = (uint)left.GetValue() == System.Convert.ToUInt32(right.GetValue());
 			}
-			else if (left.yh())
+			else if (left.IsUInt64())
 			{
-				result = (ulong)left.xz() == System.Convert.ToUInt64(right.xz());
+				result = (ulong)left.GetValue() == System.Convert.ToUInt64(right.GetValue());
 			}
-			else if (left.yn())
+			else if (left.IsDouble())
 			{
 				// NaN compares unequal to everything, itself included, so it always takes the
 				// jump.
-				if (!double.IsNaN((double)left.xz()) && !double.IsNaN(System.Convert.ToDouble(right.xz())))
+				if (!double.IsNaN((double)left.GetValue()) && !double.IsNaN(System.Convert.ToDouble(right.GetValue())))
 				{
-					result = (double)left.xz() == System.Convert.ToDouble(right.xz());
+					result = (double)left.GetValue() == System.Convert.ToDouble(right.GetValue());
 				}
 				else
 				{
 					result = false;
 				}
 			}
-			else if (left.yd())
+			else if (left.IsByte())
 			{
-				result = (byte)left.xz() == System.Convert.ToByte(right.xz());
+				result = (byte)left.GetValue() == System.Convert.ToByte(right.GetValue());
 			}
-			else if (left.ym())
+			else if (left.IsDecimal())
 			{
-				result = (decimal)left.xz() == System.Convert.ToDecimal(right.xz());
+				result = (decimal)left.GetValue() == System.Convert.ToDecimal(right.GetValue());
 			}
-			else if (left.ye())
+			else if (left.IsSByte())
 			{
-				result = (sbyte)left.xz() == System.Convert.ToSByte(right.xz());
+				result = (sbyte)left.GetValue() == System.Convert.ToSByte(right.GetValue());
 			}
-			else if (left.ys())
+			else if (left.IsSingle())
 			{
-				if (!float.IsNaN((float)left.xz()) && !float.IsNaN(System.Convert.ToSingle(right.xz())))
+				if (!float.IsNaN((float)left.GetValue()) && !float.IsNaN(System.Convert.ToSingle(right.GetValue())))
 				{
-					result = (float)left.xz() == System.Convert.ToSingle(right.xz());
+					result = (float)left.GetValue() == System.Convert.ToSingle(right.GetValue());
 				}
 				else
 				{
 					result = false;
 				}
 			}
-			else if (left.yo())
+			else if (left.IsChar())
 			{
-				result = (char)left.xz() == System.Convert.ToChar(right.xz());
+				result = (char)left.GetValue() == System.Convert.ToChar(right.GetValue());
 			}
 			else
 			{
 				// Other kinds use object ==, a reference comparison, so two distinct objects with
 				// equal contents count as different.
-				result = left.xz() == right.xz();
+				result = left.GetValue() == right.GetValue();
 			}
 			if (!result)
 			{
-				int target = (int)instruction.Operand.xz();
-				// The target operand goes through sr before being stored; it is not used as Pc
+				int target = (int)instruction.Operand.GetValue();
+				// The target operand goes through ResolveLabel before being stored; it is not used as Pc
 				// directly.
-				int pc = vmContext.sr(target);
+				int pc = vmContext.ResolveLabel(target);
 				vmContext.Pc = pc;
 			}
 			else

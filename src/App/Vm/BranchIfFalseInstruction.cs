@@ -11,9 +11,9 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			var top = vmContext.Stack.xu();
-			object value = top.xz();
-			// isFalse stays false for a non-null value that is neither yp nor yt, so such a value
+			var top = vmContext.Stack.Pop();
+			object value = top.GetValue();
+			// isFalse stays false for a non-null value that is neither Boolean nor numeric, so such a value
 			// falls through.
 			bool isFalse = false;
 			// Null counts as false and jumps.
@@ -21,18 +21,18 @@ namespace App.Vm
 			{
 				isFalse = true;
 			}
-			else if (top.yp())
+			else if (top.IsBoolean())
 			{
 				isFalse = !System.Convert.ToBoolean(value);
 			}
-			else if (top.yt())
+			else if (top.IsNumeric())
 			{
 				isFalse = System.Convert.ToInt32(value) == 0;
 			}
 			if (isFalse)
 			{
-				int target = (int)instruction.Operand.xz();
-				int pc = vmContext.sr(target);
+				int target = (int)instruction.Operand.GetValue();
+				int pc = vmContext.ResolveLabel(target);
 				vmContext.Pc = pc;
 			}
 			else

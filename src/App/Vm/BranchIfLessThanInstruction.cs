@@ -14,75 +14,75 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			// The first xu result is the right operand and the second is the left; swapping them
+			// The first Pop result is the right operand and the second is the left; swapping them
 			// reverses the test.
-			var right = vmContext.Stack.xu();
-			var left = vmContext.Stack.xu();
+			var right = vmContext.Stack.Pop();
+			var left = vmContext.Stack.Pop();
 			var result = false;
-			if (left.yi())
+			if (left.IsInt16())
 			{
 				// Left must be boxed exactly as short or the unboxing cast throws; right is
 				// converted, so a right of 40000 throws OverflowException.
-				result = (short)left.xz() < System.Convert.ToInt16(right.xz());
+				result = (short)left.GetValue() < System.Convert.ToInt16(right.GetValue());
 			}
-			else if (left.yk())
+			else if (left.IsInt32())
 			{
-				result = (int)left.xz() < System.Convert.ToInt32(right.xz());
+				result = (int)left.GetValue() < System.Convert.ToInt32(right.GetValue());
 			}
-			else if (left.yl())
+			else if (left.IsInt64())
 			{
-				result = (long)left.xz() < System.Convert.ToInt64(right.xz());
+				result = (long)left.GetValue() < System.Convert.ToInt64(right.GetValue());
 			}
-			else if (left.yf())
+			else if (left.IsUInt16())
 			{
-				result = (ushort)left.xz() < System.Convert.ToUInt16(right.xz());
+				result = (ushort)left.GetValue() < System.Convert.ToUInt16(right.GetValue());
 			}
-			else if (left.yg())
+			else if (left.IsUInt32())
 			{
-				result = (uint)left.xz() < System.Convert.ToUInt32(right.xz());
+				result = (uint)left.GetValue() < System.Convert.ToUInt32(right.GetValue());
 			}
-			else if (left.yh())
+			else if (left.IsUInt64())
 			{
-				result = (ulong)left.xz() < System.Convert.ToUInt64(right.xz());
+				result = (ulong)left.GetValue() < System.Convert.ToUInt64(right.GetValue());
 			}
-			else if (left.yn())
+			else if (left.IsDouble())
 			{
 				// A NaN on either side never branches.
-				if (double.IsNaN((double)left.xz()) || double.IsNaN(System.Convert.ToDouble(right.xz())))
+				if (double.IsNaN((double)left.GetValue()) || double.IsNaN(System.Convert.ToDouble(right.GetValue())))
 				{
 					result = false;
 				}
 				else
 				{
-					result = (double)left.xz() < System.Convert.ToDouble(right.xz());
+					result = (double)left.GetValue() < System.Convert.ToDouble(right.GetValue());
 				}
 			}
-			else if (left.yd())
+			else if (left.IsByte())
 			{
-				result = (byte)left.xz() < System.Convert.ToByte(right.xz());
+				result = (byte)left.GetValue() < System.Convert.ToByte(right.GetValue());
 			}
-			else if (left.ym())
+			else if (left.IsDecimal())
 			{
-				result = (decimal)left.xz() < System.Convert.ToDecimal(right.xz());
+				result = (decimal)left.GetValue() < System.Convert.ToDecimal(right.GetValue());
 			}
-			else if (left.ye())
+			else if (left.IsSByte())
 			{
-				result = (sbyte)left.xz() < System.Convert.ToSByte(right.xz());
+				result = (sbyte)left.GetValue() < System.Convert.ToSByte(right.GetValue());
 			}
-			else if (left.ys())
+			else if (left.IsSingle())
 			{
-				if (float.IsNaN((float)left.xz()) || float.IsNaN(System.Convert.ToSingle(right.xz())))
+				if (float.IsNaN((float)left.GetValue()) || float.IsNaN(System.Convert.ToSingle(right.GetValue())))
 				{
 					result = false;
 				}
 				else
 				{
-					result = (float)left.xz() < System.Convert.ToSingle(right.xz());
+					result = (float)left.GetValue() < System.Convert.ToSingle(right.GetValue());
 				}
 			}
-			else if (left.yo())
+			else if (left.IsChar())
 			{
-				result = (char)left.xz() < System.Convert.ToChar(right.xz());
+				result = (char)left.GetValue() < System.Convert.ToChar(right.GetValue());
 			}
 			else
 			{
@@ -91,8 +91,8 @@ namespace App.Vm
 			}
 			if (result)
 			{
-				int target = (int)instruction.Operand.xz();
-				int pc = vmContext.sr(target);
+				int target = (int)instruction.Operand.GetValue();
+				int pc = vmContext.ResolveLabel(target);
 				vmContext.Pc = pc;
 			}
 			else

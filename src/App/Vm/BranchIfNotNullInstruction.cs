@@ -12,14 +12,14 @@ namespace App.Vm
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
 			// Non-null falls through to the next instruction; only a null value takes the jump.
-			if (vmContext.Stack.xu().xz() != null)
+			if (vmContext.Stack.Pop().GetValue() != null)
 			{
 				vmContext.Pc = vmContext.Pc + 1;
 			}
 			else
 			{
-				int target = (int)instruction.Operand.xz();
-				int pc = vmContext.sr(target);
+				int target = (int)instruction.Operand.GetValue();
+				int pc = vmContext.ResolveLabel(target);
 				vmContext.Pc = pc;
 			}
 			state = ExecutionState.Continue;

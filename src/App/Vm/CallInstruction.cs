@@ -11,10 +11,10 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			object operand = instruction.Operand.xz();
+			object operand = instruction.Operand.GetValue();
 			// Operand must be a boxed int; Pc is always replaced and the stack is left untouched.
 			int target = (int)operand;
-			int pc = vmContext.sr(target);
+			int pc = vmContext.ResolveLabel(target);
 			vmContext.Pc = pc;
 			state = ExecutionState.Continue;
 		}

@@ -11,114 +11,114 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			var right = vmContext.Stack.xu();
-			var left = vmContext.Stack.xu();
-			// Unless both sides are yt or yp, null sorts below everything: non-null over null
+			var right = vmContext.Stack.Pop();
+			var left = vmContext.Stack.Pop();
+			// Unless both sides are numeric or Boolean, null sorts below everything: non-null over null
 			// pushes 1, and every other pair, both null or both non-null, pushes 0.
-			if (!(left.yt() || left.yp()) || !(right.yt() || right.yp()))
+			if (!(left.IsNumeric() || left.IsBoolean()) || !(right.IsNumeric() || right.IsBoolean()))
 			{
-				if (left.xz() == null && right.xz() != null)
+				if (left.GetValue() == null && right.GetValue() != null)
 				{
-					vmContext.Stack.xr((object)0);
+					vmContext.Stack.Push((object)0);
 				}
-				else if (left.xz() != null && right.xz() == null)
+				else if (left.GetValue() != null && right.GetValue() == null)
 				{
-					vmContext.Stack.xr((object)1);
+					vmContext.Stack.Push((object)1);
 				}
 				else
 				{
-					vmContext.Stack.xr((object)0);
+					vmContext.Stack.Push((object)0);
 				}
 			}
-			else if (left.yi())
+			else if (left.IsInt16())
 			{
-				vmContext.Stack.xr((object)((short)left.xz() > System.Convert.ToInt16(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((short)left.GetValue() > System.Convert.ToInt16(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yk() && right.yk())
+			else if (left.IsInt32() && right.IsInt32())
 			{
-				// Both sides are cast directly, so a pair where only one side is yk or yl skips
+				// Both sides are cast directly, so a pair where only one side is Int32 or Int64 skips
 				// these tests and meets the later ones.
-				vmContext.Stack.xr((object)((int)left.xz() > (int)right.xz() ? 1 : 0));
+				vmContext.Stack.Push((object)((int)left.GetValue() > (int)right.GetValue() ? 1 : 0));
 			}
-			else if (left.yl() && right.yl())
+			else if (left.IsInt64() && right.IsInt64())
 			{
-				vmContext.Stack.xr((object)((long)left.xz() > (long)right.xz() ? 1 : 0));
+				vmContext.Stack.Push((object)((long)left.GetValue() > (long)right.GetValue() ? 1 : 0));
 			}
-			else if (left.yf())
+			else if (left.IsUInt16())
 			{
-				vmContext.Stack.xr((object)((ushort)left.xz() > System.Convert.ToUInt16(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((ushort)left.GetValue() > System.Convert.ToUInt16(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yg())
+			else if (left.IsUInt32())
 			{
-				vmContext.Stack.xr((object)((uint)left.xz() > System.Convert.ToUInt32(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((uint)left.GetValue() > System.Convert.ToUInt32(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yh())
+			else if (left.IsUInt64())
 			{
-				vmContext.Stack.xr((object)((ulong)left.xz() > System.Convert.ToUInt64(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((ulong)left.GetValue() > System.Convert.ToUInt64(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yn())
+			else if (left.IsDouble())
 			{
-				if (double.IsNaN((double)left.xz()) || double.IsNaN(System.Convert.ToDouble(right.xz())))
+				if (double.IsNaN((double)left.GetValue()) || double.IsNaN(System.Convert.ToDouble(right.GetValue())))
 				{
 					// Flag bit 4 makes an unordered compare with NaN push 1; without it NaN pushes
 					// 0.
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.xr((object)1);
+						vmContext.Stack.Push((object)1);
 					}
 					else
 					{
-						vmContext.Stack.xr((object)0);
+						vmContext.Stack.Push((object)0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.xr((object)((double)left.xz() > System.Convert.ToDouble(right.xz()) ? 1 : 0));
+					vmContext.Stack.Push((object)((double)left.GetValue() > System.Convert.ToDouble(right.GetValue()) ? 1 : 0));
 				}
 			}
-			else if (left.yd())
+			else if (left.IsByte())
 			{
-				vmContext.Stack.xr((object)((byte)left.xz() > System.Convert.ToByte(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((byte)left.GetValue() > System.Convert.ToByte(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.ym())
+			else if (left.IsDecimal())
 			{
-				vmContext.Stack.xr((object)((decimal)left.xz() > System.Convert.ToDecimal(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((decimal)left.GetValue() > System.Convert.ToDecimal(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.ye())
+			else if (left.IsSByte())
 			{
-				vmContext.Stack.xr((object)((sbyte)left.xz() > System.Convert.ToSByte(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((sbyte)left.GetValue() > System.Convert.ToSByte(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.ys())
+			else if (left.IsSingle())
 			{
-				if (float.IsNaN((float)left.xz()) || float.IsNaN(System.Convert.ToSingle(right.xz())))
+				if (float.IsNaN((float)left.GetValue()) || float.IsNaN(System.Convert.ToSingle(right.GetValue())))
 				{
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.xr((object)1);
+						vmContext.Stack.Push((object)1);
 					}
 					else
 					{
-						vmContext.Stack.xr((object)0);
+						vmContext.Stack.Push((object)0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.xr((object)((float)left.xz() > System.Convert.ToSingle(right.xz()) ? 1 : 0));
+					vmContext.Stack.Push((object)((float)left.GetValue() > System.Convert.ToSingle(right.GetValue()) ? 1 : 0));
 				}
 			}
-			else if (left.yo())
+			else if (left.IsChar())
 			{
-				vmContext.Stack.xr((object)((char)left.xz() > System.Convert.ToChar(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((char)left.GetValue() > System.Convert.ToChar(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yp())
+			else if (left.IsBoolean())
 			{
-				// yp values compare as bytes, so true over false pushes 1.
-				vmContext.Stack.xr((object)(System.Convert.ToByte(left.xz()) > System.Convert.ToByte(right.xz()) ? 1 : 0));
+				// Boolean values compare as bytes, so true over false pushes 1.
+				vmContext.Stack.Push((object)(System.Convert.ToByte(left.GetValue()) > System.Convert.ToByte(right.GetValue()) ? 1 : 0));
 			}
 			else
 			{
 				// Any remaining kind pushes 0.
-				vmContext.Stack.xr((object)0);
+				vmContext.Stack.Push((object)0);
 			}
 			state = ExecutionState.Continue;
 			// Every path pushes exactly one value and advances Pc by one; nothing here branches.

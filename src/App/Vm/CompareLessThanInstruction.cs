@@ -11,118 +11,118 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			var right = vmContext.Stack.xu();
-			var left = vmContext.Stack.xu();
-			// Unless both sides are yt or yp, null sorts below everything: null under non-null
+			var right = vmContext.Stack.Pop();
+			var left = vmContext.Stack.Pop();
+			// Unless both sides are numeric or Boolean, null sorts below everything: null under non-null
 			// pushes 1, and every other pair pushes 0.
-			if (!(left.yt() || left.yp()) || !(right.yt() || right.yp()))
+			if (!(left.IsNumeric() || left.IsBoolean()) || !(right.IsNumeric() || right.IsBoolean()))
 			{
-				if (left.xz() == null && right.xz() != null)
+				if (left.GetValue() == null && right.GetValue() != null)
 				{
-					vmContext.Stack.xr((object)1);
+					vmContext.Stack.Push((object)1);
 				}
-				else if (left.xz() != null && right.xz() == null)
+				else if (left.GetValue() != null && right.GetValue() == null)
 				{
-					vmContext.Stack.xr((object)0);
+					vmContext.Stack.Push((object)0);
 				}
 				else
 				{
-					vmContext.Stack.xr((object)0);
+					vmContext.Stack.Push((object)0);
 				}
 			}
-			else if (left.yi())
+			else if (left.IsInt16())
 			{
-				vmContext.Stack.xr((object)((short)left.xz() < System.Convert.ToInt16(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((short)left.GetValue() < System.Convert.ToInt16(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yk() && right.yk())
+			else if (left.IsInt32() && right.IsInt32())
 			{
-				// Both sides are cast directly, so right must be yk too; otherwise the pair falls
+				// Both sides are cast directly, so right must be Int32 too; otherwise the pair falls
 				// through to the tests below.
-				vmContext.Stack.xr((object)((int)left.xz() < (int)right.xz() ? 1 : 0));
+				vmContext.Stack.Push((object)((int)left.GetValue() < (int)right.GetValue() ? 1 : 0));
 			}
-			else if (left.yl() && right.yl())
+			else if (left.IsInt64() && right.IsInt64())
 			{
-				vmContext.Stack.xr((object)((long)left.xz() < (long)right.xz() ? 1 : 0));
+				vmContext.Stack.Push((object)((long)left.GetValue() < (long)right.GetValue() ? 1 : 0));
 			}
-			else if (left.yf())
+			else if (left.IsUInt16())
 			{
-				vmContext.Stack.xr((object)((ushort)left.xz() < System.Convert.ToUInt16(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((ushort)left.GetValue() < System.Convert.ToUInt16(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yg())
+			else if (left.IsUInt32())
 			{
-				vmContext.Stack.xr((object)((uint)left.xz() < System.Convert.ToUInt32(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((uint)left.GetValue() < System.Convert.ToUInt32(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yh())
+			else if (left.IsUInt64())
 			{
-				vmContext.Stack.xr((object)((ulong)left.xz() < System.Convert.ToUInt64(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((ulong)left.GetValue() < System.Convert.ToUInt64(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yn())
+			else if (left.IsDouble())
 			{
-				if (double.IsNaN((double)left.xz()) || double.IsNaN(System.Convert.ToDouble(right.xz())))
+				if (double.IsNaN((double)left.GetValue()) || double.IsNaN(System.Convert.ToDouble(right.GetValue())))
 				{
 					// Flag bit 4 treats NaN as unordered and pushes 1; otherwise NaN on either
 					// side pushes 0, so 1.0 < NaN gives 0.
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.xr((object)1);
+						vmContext.Stack.Push((object)1);
 					}
 					else
 					{
-						vmContext.Stack.xr((object)0);
+						vmContext.Stack.Push((object)0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.xr((object)((double)left.xz() < System.Convert.ToDouble(right.xz()) ? 1 : 0));
+					vmContext.Stack.Push((object)((double)left.GetValue() < System.Convert.ToDouble(right.GetValue()) ? 1 : 0));
 				}
 			}
-			else if (left.yd())
+			else if (left.IsByte())
 			{
-				vmContext.Stack.xr((object)((byte)left.xz() < System.Convert.ToByte(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((byte)left.GetValue() < System.Convert.ToByte(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.ym())
+			else if (left.IsDecimal())
 			{
 				// Left must be boxed as decimal; right is converted, so an int right of 5 compares
 				// as 5m.
-				var leftValue = (decimal)left.xz();
-				var rightValue = System.Convert.ToDecimal(right.xz());
+				var leftValue = (decimal)left.GetValue();
+				var rightValue = System.Convert.ToDecimal(right.GetValue());
 				bool isLess = leftValue < rightValue;
-				vmContext.Stack.xr((object)(isLess ? 1 : 0));
+				vmContext.Stack.Push((object)(isLess ? 1 : 0));
 			}
-			else if (left.ye())
+			else if (left.IsSByte())
 			{
-				vmContext.Stack.xr((object)((sbyte)left.xz() < System.Convert.ToSByte(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((sbyte)left.GetValue() < System.Convert.ToSByte(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.ys())
+			else if (left.IsSingle())
 			{
-				if (float.IsNaN((float)left.xz()) || float.IsNaN(System.Convert.ToSingle(right.xz())))
+				if (float.IsNaN((float)left.GetValue()) || float.IsNaN(System.Convert.ToSingle(right.GetValue())))
 				{
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.xr((object)1);
+						vmContext.Stack.Push((object)1);
 					}
 					else
 					{
-						vmContext.Stack.xr((object)0);
+						vmContext.Stack.Push((object)0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.xr((object)((float)left.xz() < System.Convert.ToSingle(right.xz()) ? 1 : 0));
+					vmContext.Stack.Push((object)((float)left.GetValue() < System.Convert.ToSingle(right.GetValue()) ? 1 : 0));
 				}
 			}
-			else if (left.yo())
+			else if (left.IsChar())
 			{
-				vmContext.Stack.xr((object)((char)left.xz() < System.Convert.ToChar(right.xz()) ? 1 : 0));
+				vmContext.Stack.Push((object)((char)left.GetValue() < System.Convert.ToChar(right.GetValue()) ? 1 : 0));
 			}
-			else if (left.yp())
+			else if (left.IsBoolean())
 			{
-				// yp values compare as bytes, so false under true pushes 1.
-				vmContext.Stack.xr((object)(System.Convert.ToByte(left.xz()) < System.Convert.ToByte(right.xz()) ? 1 : 0));
+				// Boolean values compare as bytes, so false under true pushes 1.
+				vmContext.Stack.Push((object)(System.Convert.ToByte(left.GetValue()) < System.Convert.ToByte(right.GetValue()) ? 1 : 0));
 			}
 			else
 			{
-				vmContext.Stack.xr((object)0);
+				vmContext.Stack.Push((object)0);
 			}
 			state = ExecutionState.Continue;
 			vmContext.Pc++;

@@ -20,7 +20,7 @@ namespace App.Vm
             if (index >= 0 && index < targets.Count)
             {
                 var offset = (int)targets[index].GetValue();
-                vmContext.Pc = vmContext.GetInstructionIndex(offset);
+                vmContext.Pc = vmContext.ResolveLabel(offset);
                 state = ExecutionState.Continue;
                 return;
             }

@@ -11,32 +11,32 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			object operand = instruction.Operand.xz();
+			object operand = instruction.Operand.GetValue();
 			int typeToken = (int)operand;
-			object value = vmContext.Stack.xu().xz();
+			object value = vmContext.Stack.Pop().GetValue();
 			// Null stays null, whatever the token.
 			if (value == null)
 			{
-				vmContext.Stack.xr(new StackValue((object)null));
+				vmContext.Stack.Push(new StackValue((object)null));
 			}
 			else
 			{
 				System.Type valueType = value.GetType();
-				System.Type targetType = tb(typeToken);
+				System.Type targetType = ResolveType(typeToken);
 				// Uses the value's runtime type, so a derived instance passes a base-type check.
 				bool isAssignable = targetType.IsAssignableFrom(valueType);
 				if (!isAssignable)
 				{
 					// A failed check replaces the value with null instead of throwing.
-					vmContext.Stack.xr(new StackValue((object)null));
+					vmContext.Stack.Push(new StackValue((object)null));
 				}
 				else if (targetType.IsByRef)
 				{
-					vmContext.Stack.xr(value);
+					vmContext.Stack.Push(value);
 				}
 				else
 				{
-					vmContext.Stack.xr(value);
+					vmContext.Stack.Push(value);
 				}
 			}
 			state = ExecutionState.Continue;
