@@ -715,7 +715,8 @@ namespace NaviStudioCommon
                 {
                     continue;
                 }
-                string strDataPath = strData;
+                // WriteFile writes an empty path as " ".
+                string strDataPath = strData.Trim();
 
                 // APLコードを格納する
                 if (false == GetItemFromString(strUserRecord, iUserCount + 3 + cUserInfo.iDeviceNoCount, ref strData, ","))
@@ -854,7 +855,7 @@ namespace NaviStudioCommon
             {
                 // Fields are counted from 1. Only a one-character cSep can match, because each
                 // character is compared on its own. With "a,b,c," and ",", index 1 gives "a", 2
-                // gives "b", 3 gives "c", and 4 returns false. An empty field gives " ".
+                // gives "b", 3 gives "c", and 4 returns false. An empty field gives "".
                 if (strInData.Substring(i, 1).Equals(cSep))
                 {
                     iSepCount++;
@@ -907,7 +908,7 @@ namespace NaviStudioCommon
                 // 文字列の開始から末尾までを切り出して、出力データにコピーする
                 if (0 < strTemp.Substring(iStart, strTemp.Length - iStart).Length)
                 {
-                    strItem = strTemp.Substring(iStart, strTemp.Length - iStart);
+                    strItem = strTemp.Substring(iStart, strTemp.Length - iStart).Substring((1 < iIndex) ? cSep.Length : 0);
 
                     // Commas are always replaced by spaces whatever cSep is, so a lone "," comes
                     // back as " ".
@@ -917,7 +918,7 @@ namespace NaviStudioCommon
                     }
                     else
                     {
-                        strItem = strItem.Substring((1 < iIndex) ? cSep.Length : 0).Replace( ",", " ");
+                        strItem = strItem.Replace( ",", " ");
                     }
                 }
             }

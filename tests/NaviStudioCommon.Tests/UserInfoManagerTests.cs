@@ -44,7 +44,7 @@ namespace NaviStudioCommon.Tests
             Assert.Equal(2, cUserInfo.iDeviceNoCount);
             Assert.Equal(1, cUserInfo.iActiveDeviceNo);
             Assert.Equal(new object[] { "0012345", "0067890" }, cUserInfo.strDeviceNo.ToArray());
-            Assert.Equal(" ", cUserInfo.strDataPath);
+            Assert.Equal("", cUserInfo.strDataPath);
             Assert.Equal(3u, cUserInfo.uiaplcode);
             Assert.Equal("NaviStudio5/Navin5TK", cUserInfo.strUserAgent);
             Assert.Equal("SER1", cUserInfo.strSerial_key);
@@ -120,7 +120,7 @@ namespace NaviStudioCommon.Tests
             Assert.True(manager.GetItemFromString("a,b,,c,", 2, ref strItem, ","));
             Assert.Equal("b", strItem);
             Assert.True(manager.GetItemFromString("a,b,,c,", 3, ref strItem, ","));
-            Assert.Equal(" ", strItem);
+            Assert.Equal("", strItem);
             Assert.False(manager.GetItemFromString("a,b,,c,", 5, ref strItem, ","));
             Assert.Null(strItem);
         }
