@@ -210,7 +210,7 @@ namespace App.Vm
 			int typeToken = (int)instruction.Operand.GetValue();
 			// ResolveType throws for a token that does not name a type in that module. This
 			// happens before the pop and outside the try below, so the stack is left as it was.
-			Type targetType = typeof(ConvertTypeOperation).Module.ResolveType(typeToken);
+			Type targetType = ResolveType(typeToken);
 			StackValue wrapper = vmContext.Stack.Pop();
 			object value = wrapper.GetValue();
 			if (targetType != null)
