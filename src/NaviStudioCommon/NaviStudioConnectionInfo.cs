@@ -711,7 +711,7 @@ namespace NaviStudioCommon
             const string CONTENT_LENGTH_EMPTY = "";
             const string KEEP_ALIVE_ON = "Keep-Alive";
 
-            Regex father = new Regex(@"^(http\://)?(?<fqdn>[^/:]+)(:\d+)?(/.*)?");
+            Regex father = new Regex(@"^(https?\://)?(?<fqdn>[^/:]+)(:\d+)?(/.*)?");
             Match mchFather = father.Match(GetSimpleURI(eSite));
             string strHost = mchFather.Groups["fqdn"].Value;
 

@@ -119,6 +119,10 @@ namespace NaviStudioCommon
                 // Appends rather than replaces, so the caller's builder should start empty.
                 sFileSystem.Append(sFileSystemName.ToString());
             }
+            else
+            {
+                _uLastError = GetLastError();
+            }
             return BRET;
         }
 

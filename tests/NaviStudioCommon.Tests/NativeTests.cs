@@ -72,6 +72,7 @@ namespace NaviStudioCommon.Tests
             Assert.True(SDRecognizer.GetVolumeInfo("F", sFileSystem));
             Assert.Equal("FAT32", sFileSystem.ToString());
             Assert.False(SDRecognizer.GetVolumeInfo("G", new StringBuilder()));
+            Assert.Equal(3u, SDRecognizer.LastError);
         }
 
         [Fact]
