@@ -26,6 +26,7 @@
 #define ERROR_PATH_NOT_FOUND 3
 #define ERROR_INVALID_HANDLE 6
 #define ERROR_INSUFFICIENT_BUFFER 122
+#define ERROR_INVALID_NAME 123
 #define ERROR_ALREADY_EXISTS 183
 #define DRIVE_NO_ROOT_DIR 1
 #define DRIVE_REMOVABLE 2
@@ -55,7 +56,7 @@ int GetLastError(void)
 }
 
 /* Only a file handle of -1 (memory, no file) and a name are supported. */
-void *CreateFileMapping(int hFile, void *attributes, uint32_t protect,
+void *CreateFileMapping(void *hFile, void *attributes, uint32_t protect,
                         uint32_t sizeHigh, uint32_t sizeLow, const char *name)
 {
     char path[256];
@@ -63,7 +64,7 @@ void *CreateFileMapping(int hFile, void *attributes, uint32_t protect,
     int fd;
     mapping_t *mapping;
 
-    if (hFile != -1 || name == NULL)
+    if (hFile != (void *)-1 || name == NULL)
     {
         last_error = ERROR_INVALID_HANDLE;
         return NULL;
@@ -192,6 +193,13 @@ int GetVolumeInformation(const char *rootPathName, char *volumeName, uint32_t vo
     size_t length;
     FILE *file;
 
+    /* As the real one, it takes only a root with the trailing backslash ("E:\"). */
+    if (rootPathName == NULL || rootPathName[0] == '\0' || rootPathName[1] != ':'
+        || strcmp(rootPathName + 2, "\\") != 0)
+    {
+        last_error = ERROR_INVALID_NAME;
+        return 0;
+    }
     if (!drive_folder(rootPathName, path, sizeof path))
     {
         last_error = ERROR_PATH_NOT_FOUND;

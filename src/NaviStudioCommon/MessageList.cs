@@ -67,9 +67,9 @@ namespace NaviStudioCommon
 
             if (ret != null)
             {
-                // The returned Text itself is checked for the attribute name and then for "YES".
-                // Both checks are case-sensitive.
-                if (ret.Contains(ResKeys.XMLAttributeIsVariable))
+                // Only a message whose IsVariable attribute is "YES" is formatted, and only when its
+                // Text holds "YES". Both checks are case-sensitive.
+                if (GetMsgIsVariable(MsgID))
                 {
                     // 返り値が文字列の場合
                     if (true == ret.Contains(Variable_Yes))

@@ -56,9 +56,9 @@ namespace NaviStudioCommon
         /// <returns>読み込みたい文字列(取得対象がない場合は、null)</returns>
         public string ReadKeyValue(string strMsgID, string strReadType)
         {
-            // The root must be named MessageList. Each child is cast to XmlElement, so a comment
-            // node there throws InvalidCastException.
-            XmlNodeList xNodeParent = _xDoc.SelectSingleNode(_strRootName).ChildNodes;
+            // The root must be named MessageList. Only its Message elements are read, so comments
+            // there are skipped.
+            XmlNodeList xNodeParent = _xDoc.SelectSingleNode(_strRootName).SelectNodes(_strElementName);
 
             string strRetVal = null;
 

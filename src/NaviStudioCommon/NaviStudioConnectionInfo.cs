@@ -312,6 +312,8 @@ namespace NaviStudioCommon
                 strBody += "?";		// 引数がある場合は「?」を付加する。
                 strBody += CreateVariablePostData();
             }
+            // The values belong to this request alone.
+            _VariableParamList.Clear();
             return strHeader + strBody;
         }
 
@@ -334,6 +336,7 @@ namespace NaviStudioCommon
             strBody = _ConnectionDataList[eSite].Url;
             strBody += "?";		// 引数がある場合は「?」を付加する。
             strBody += CreateVariablePostData();
+            _VariableParamList.Clear();
             bodyByte = Encoding.ASCII.GetBytes(strBody);
 
             //ファイルのバイナリデータを取得
@@ -804,8 +807,8 @@ namespace NaviStudioCommon
         }
 
         /// <summary>
-        /// Every value still in _VariableParamList is sent, including ones set for earlier
-        /// requests. Each goes out as a name=value&amp; pair using the enum name, not ParamStr.
+        /// Every value set since the last request was built is sent. Each goes out as a
+        /// name=value&amp; pair using the enum name, not ParamStr.
         /// </summary>
         protected string CreateVariablePostData()
         {

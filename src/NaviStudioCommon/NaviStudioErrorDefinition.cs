@@ -430,7 +430,7 @@ namespace NaviStudioCommon
         /// <summary>
         /// エラー：HTTPステータスコード -- 内部サーバエラー	
         /// </summary>
-        public const uint NSLERROR_ITT_WEATHER_INTERNALSERVERERROR = 501;
+        public const uint NSLERROR_ITT_WEATHER_INTERNALSERVERERROR = 500;
         /// <summary>
         /// エラー：HTTPステータスコード -- 内部サーバエラー	
         /// </summary>

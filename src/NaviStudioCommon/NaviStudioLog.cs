@@ -81,7 +81,10 @@ namespace NaviStudioCommon
 
             // The configuration comes from the conf/LogConfig.xml resource of the running WPF
             // application. Outside such an application, or without that resource, this fails.
-            log4net.Config.XmlConfigurator.Configure(Application.GetResourceStream(configFile).Stream);
+            using (Stream configStream = Application.GetResourceStream(configFile).Stream)
+            {
+                log4net.Config.XmlConfigurator.Configure(configStream);
+            }
 
             return;
         }

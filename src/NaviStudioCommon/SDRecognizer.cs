@@ -63,7 +63,7 @@ namespace NaviStudioCommon
 
             bool bRet = false;
 
-            sRootPathName = strDrive + ":";
+            sRootPathName = strDrive + ":\\";
 
             //デバイスタイプの取得
             uDriveType = GetDriveType(sRootPathName);
@@ -101,7 +101,7 @@ namespace NaviStudioCommon
 
             bool bRet = false;
 
-            sRootPathName = strDrive + ":";
+            sRootPathName = strDrive + ":\\";
 
             // The "for_test" name pre-fills "exFAT", but the API is still called and its result is
             // returned.

@@ -19,7 +19,7 @@ namespace NaviStudioCommon
         /// <summary>
         /// A file handle of -1 makes CreateFileMapping back the mapping with the page file.
         /// </summary>
-        private const int INVALID_HANDLE_VALUE = -1;
+        private static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
         private const string strNickNameShare = "NaviStudio5_ShareMem_NickName";
         /// <summary>
         /// 21 bytes of UTF-16 text is ten characters plus one byte. A 12-character name is 24
@@ -74,7 +74,7 @@ namespace NaviStudioCommon
             IntPtr lParam);
 
         [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr CreateFileMapping(int hFile, IntPtr lpAttributes, uint flProtect,
+        public static extern IntPtr CreateFileMapping(IntPtr hFile, IntPtr lpAttributes, uint flProtect,
             uint dwMaxSizeHi, uint dwMaxSizeLow, string lpName);
 
         [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
@@ -277,12 +277,16 @@ namespace NaviStudioCommon
             {
                 IntPtr ptrData = _pNickNameMapView;
                 byte[] bStrNickName = Encoding.Unicode.GetBytes(strNickName);
-                // Bytes past the new name are not cleared. For example, writing "Bob" over "Alice"
-                // reads back as "Bobce".
+                // Bytes past the new name are cleared, so "Bob" written over "Alice" reads back
+                // as "Bob".
                 int iCopyLength = Math.Min(bStrNickName.Length, iNickNameSize);
 
 
                 Marshal.Copy(bStrNickName, 0, ptrData, iCopyLength);
+                for (int i = iCopyLength; i < iNickNameSize; i++)
+                {
+                    Marshal.WriteByte(ptrData, i, 0);
+                }
 
                 _mutexNickName.ReleaseMutex();
                 return true;
@@ -301,9 +305,9 @@ namespace NaviStudioCommon
 
                 Marshal.Copy(ptrData, bStrNickName, 0, iNickNameSize);
 
-                // All 21 bytes are decoded, so the result keeps the zero padding as '\0'
-                // characters and callers need to trim it.
-                strNickName = Encoding.Unicode.GetString(bStrNickName);
+                // The first 20 bytes are decoded, ten characters, so the result keeps the zero
+                // padding as '\0' characters and callers need to trim it.
+                strNickName = Encoding.Unicode.GetString(bStrNickName, 0, iNickNameSize / 2 * 2);
                 _mutexNickName.ReleaseMutex();
                 return strNickName;
             }
@@ -517,7 +521,7 @@ namespace NaviStudioCommon
             IntPtr ptrData;
             ptrData = OpenFileMapping(FILE_MAP_ALL_ACCESS, false, sShareMemoryNmae);
 
-            if (GetLastError() != ERROR_ALREADY_EXISTS)
+            if (ptrData == IntPtr.Zero)
             {
                 //メモリ共有しているプロセスがもう一度立ち上がっていない
                 return IntPtr.Zero;

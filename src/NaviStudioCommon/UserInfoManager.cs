@@ -284,26 +284,32 @@ namespace NaviStudioCommon
         {
             _semaphoreUserInfo.WaitOne();
             bool bRetVal = false;
-            foreach (string key in _userList.Keys)
+            try
             {
-                UserInfo userInfo = _userList[key];
-                // Each entry's iActiveDeviceNo must be a valid index into its strDeviceNo, or
-                // ArrayList throws. The flag is set on every entry whose active device matches and
-                // cleared on the rest, so several entries can be true.
-                string strLoginDeviceNo = userInfo.strDeviceNo[userInfo.iActiveDeviceNo].ToString();
-
-                if (strLoginDeviceNo.Equals(strDeviceNo))
+                foreach (string key in _userList.Keys)
                 {
-                    bRetVal = true;
-                    userInfo.isLoginUser = true;
-                }
-                else
-                {
-                    userInfo.isLoginUser = false;
-                }
+                    UserInfo userInfo = _userList[key];
+                    // Each entry's iActiveDeviceNo must be a valid index into its strDeviceNo, or
+                    // ArrayList throws. The flag is set on every entry whose active device matches and
+                    // cleared on the rest, so several entries can be true.
+                    string strLoginDeviceNo = userInfo.strDeviceNo[userInfo.iActiveDeviceNo].ToString();
 
+                    if (strLoginDeviceNo.Equals(strDeviceNo))
+                    {
+                        bRetVal = true;
+                        userInfo.isLoginUser = true;
+                    }
+                    else
+                    {
+                        userInfo.isLoginUser = false;
+                    }
+
+                }
             }
-            _semaphoreUserInfo.Release();
+            finally
+            {
+                _semaphoreUserInfo.Release();
+            }
             return bRetVal;
         }
 

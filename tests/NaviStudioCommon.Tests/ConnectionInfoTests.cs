@@ -31,7 +31,10 @@ namespace NaviStudioCommon.Tests
             Assert.Contains("PASSWORD=p%20w&", strQuery);
             Assert.Contains("CC_ID=00001234&", strQuery);
             Assert.Contains("CCID_DISPLAY=0012345&", strQuery);
-            Assert.StartsWith("POST https://localhost/userauthhttps HTTP/1.1\r\naccept:\r\nHost:localhost\r\n", info.CreatePostData(SITE_LIST.userauthhttps));
+            // The next request sends none of the login values.
+            string strNext = info.CreatePostData(SITE_LIST.userauthhttps);
+            Assert.StartsWith("POST https://localhost/userauthhttps HTTP/1.1\r\naccept:\r\nHost:localhost\r\n", strNext);
+            Assert.DoesNotContain("PASSWORD=", strNext);
         }
 
         [Fact]

@@ -10,6 +10,8 @@ namespace NaviStudioCommon.Tests
             "<MessageList>" +
             "<Message Msg_ID=\"Protocol2_txt#41\" MessageType=\"ERROR\" ButtonType=\"OK\" IsVariable=\"NO\" Text=\"契約中です\"/>" +
             "<Message Msg_ID=\"Other_txt#05\" MessageType=\"WARNING\" ButtonType=\"OKCANCEL\" IsVariable=\"YES\" Text=\"通信エラー\"/>" +
+            "<Message Msg_ID=\"Variable\" IsVariable=\"YES\" Text=\"$YES＄x＄\"/>" +
+            "<Message Msg_ID=\"Plain\" IsVariable=\"NO\" Text=\"IsVariable YES $YES＄x＄\"/>" +
             "</MessageList>";
 
         public MessageTests()
@@ -28,6 +30,13 @@ namespace NaviStudioCommon.Tests
             Assert.Equal("OK", MessageList.GetMsgButton(strMsgID));
             Assert.False(MessageList.GetMsgIsVariable(strMsgID));
             Assert.True(MessageList.GetMsgIsVariable("Other_txt#05"));
+        }
+
+        [Fact]
+        public void OnlyTheIsVariableAttributeMakesATextVariable()
+        {
+            Assert.NotEqual("$YES＄x＄", MessageList.GetMsgText("Variable"));
+            Assert.Equal("IsVariable YES $YES＄x＄", MessageList.GetMsgText("Plain"));
         }
 
         [Fact]

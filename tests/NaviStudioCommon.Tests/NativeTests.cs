@@ -37,8 +37,9 @@ namespace NaviStudioCommon.Tests
             try
             {
                 Assert.Equal('a', memory.GetActiveSDCard());
+                Assert.True(memory.SetNickName("Alice"));
                 Assert.True(memory.SetNickName("Taro"));
-                Assert.StartsWith("Taro\0", memory.GetNickName());
+                Assert.Equal("Taro", memory.GetNickName().TrimEnd('\0'));
 
                 Assert.True(memory.SetSDLetters(0x04050000));
                 Assert.True(memory.SetParingInfo(0x00000304));
@@ -52,7 +53,7 @@ namespace NaviStudioCommon.Tests
 
                 // Creating again clears what was stored.
                 Assert.Equal(0, memory.CreateMemoryNickName());
-                Assert.Equal(new string('\0', 10), memory.GetNickName().Substring(0, 10));
+                Assert.Equal(new string('\0', 10), memory.GetNickName());
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace NaviStudioCommon.Tests
@@ -88,6 +89,11 @@ namespace NaviStudioCommon.Tests
                 "Odd,devicenum=1,activedevice=0,0022222,D2,5,UA3,SER3,DEV3,x,2,3,4,");
             Assert.Equal(1, manager.GetUserCount());
             Assert.Equal(0u, manager.GetUserInfoByID(0).uiLongitude);
+
+            // An active device outside the device list throws, and the list stays usable.
+            manager = Load("Lost,devicenum=1,activedevice=5,0011111,D1,4,UA2,SER2,DEV2,1,2,3,4,");
+            Assert.Throws<ArgumentOutOfRangeException>(() => manager.CheckLogInUser("0011111"));
+            Assert.True(Task.Run(() => manager.UpdateUserInfo(new UserInfo())).Wait(1000));
 
             // A device count that is no number stops the whole read and deletes the file.
             Assert.Throws<FormatException>(() => Load("Bad,devicenum=x,activedevice=0,0011111,D1,4,UA,S,D,1,2,3,4,"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using App.Vm;
 using Xunit;
 
@@ -56,6 +57,10 @@ namespace NaviStudioCommon.Tests
 
             Assert.Equal("Protocol2_txt#41", context.Stack.Pop().GetValue());
             Assert.Equal(0x6101F374u, context.Arguments.GetAt(0));
+
+            // An instance method is called on the value beneath its arguments.
+            ArgumentList target = new ArgumentList { "value" };
+            Assert.Equal("value", RunOne(new InvokeMethod(), typeof(ArgumentList).GetMethod("GetAt").MetadataToken, 0, target, 0));
         }
 
         [Fact]
@@ -73,6 +78,28 @@ namespace NaviStudioCommon.Tests
             Assert.Equal("target", context.Stack.Pop().GetValue());
         }
 
+        // Runs one branch to label 20 (instruction 5) on the given values and gives the next Pc.
+        private static int Branch(OpcodeHandler handler, params object[] values)
+        {
+            VmContext context = Context(Op(handler, 20));
+            context.Labels[20] = 5;
+            foreach (object value in values)
+            {
+                context.Stack.Push(value);
+            }
+            context.Run();
+            return context.Pc;
+        }
+
+        [Fact]
+        public void BranchesTestTheirCondition()
+        {
+            Assert.Equal(5, Branch(new BranchIfNotNullInstruction(), "x"));
+            Assert.Equal(1, Branch(new BranchIfNotNullInstruction(), new object[] { null }));
+            Assert.Equal(1, Branch(new BranchIfEqualInstruction(), true, true));
+            Assert.Equal(5, Branch(new BranchIfEqualInstruction(), true, false));
+        }
+
         [Fact]
         public void OpcodeWithoutExecuteStopsTheRun()
         {
@@ -87,7 +114,8 @@ namespace NaviStudioCommon.Tests
         public void ComparisonsHandleNullsAndNaN()
         {
             Assert.Equal(1, RunOne(new CompareEqualInstruction(), null, 0, null, null));
-            Assert.Equal(0, RunOne(new CompareEqualInstruction(), null, 0, "a", "a"));
+            Assert.Equal(1, RunOne(new CompareEqualInstruction(), null, 0, "a", "a"));
+            Assert.Equal(0, RunOne(new CompareEqualInstruction(), null, 0, "a", new string('a', 1)));
             Assert.Equal(1, RunOne(new CompareEqualInstruction(), null, 0, (short)3, 3));
             Assert.Equal(1, RunOne(new CompareLessThanInstruction(), null, 0, null, 5));
             Assert.Equal(0, RunOne(new CompareGreaterThanInstruction(), null, 0, 1.0, double.NaN));
@@ -103,6 +131,14 @@ namespace NaviStudioCommon.Tests
             Assert.Equal(ushort.MaxValue, RunOne(new ConvertInstruction(), 6, 0, (short)-1));
             Assert.Null(RunOne(new ConvertInstruction(), 11, 0, 5));
             Assert.Equal(65.0, RunOne(new ConvertToDouble(), 0, 0, 'A'));
+        }
+
+        [Fact]
+        public void UnlistedTypesThrowInsteadOfDroppingValues()
+        {
+            Assert.Throws<InvalidOperationException>(() => RunOne(new ConvertToDouble(), 0, 0, "below", true));
+            Assert.Throws<InvalidOperationException>(() => RunOne(new ShiftLeft(), null, 0, "below", 1, 5L));
+            Assert.Throws<InvalidOperationException>(() => RunOne(new ShiftRight(), null, 0, "below", 1, 5u));
         }
 
         [Fact]
@@ -151,6 +187,13 @@ namespace NaviStudioCommon.Tests
             context.Run();
             Assert.Equal(40, context.Mark);
             Assert.Equal(7, context.Pc);
+
+            // With no Depth2 label the run goes on to the next instruction.
+            context = Context(Op(new CallFlagged(), 40));
+            context.Labels[40] = 5;
+            context.IsHandled = true;
+            Assert.True(Task.Run(() => context.Run()).Wait(1000));
+            Assert.Equal(1, context.Pc);
 
             context = Context(Op(new PushInstruction(), 1), Op(new BranchIfTrue()));
             context.Labels[41] = 9;

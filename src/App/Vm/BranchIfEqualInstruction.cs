@@ -81,6 +81,10 @@ namespace App.Vm
 			{
 				result = (char)left.GetValue() == System.Convert.ToChar(right.GetValue());
 			}
+			else if (left.IsBoolean())
+			{
+				result = (bool)left.GetValue() == System.Convert.ToBoolean(right.GetValue());
+			}
 			else
 			{
 				// Other kinds use object ==, a reference comparison, so two distinct objects with

@@ -1,7 +1,7 @@
 namespace App.Vm
 {
 	/// <summary>
-	/// Branches to the operand target when the popped value is null.
+	/// Branches to the operand target when the popped value is not null.
 	/// </summary>
 	public class BranchIfNotNullInstruction : OpcodeHandler
 	{
@@ -11,8 +11,8 @@ namespace App.Vm
 		}
 		override public void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			// Non-null falls through to the next instruction; only a null value takes the jump.
-			if (vmContext.Stack.Pop().GetValue() != null)
+			// Null falls through to the next instruction; only a non-null value takes the jump.
+			if (vmContext.Stack.Pop().GetValue() == null)
 			{
 				vmContext.Pc = vmContext.Pc + 1;
 			}

@@ -21,10 +21,14 @@ namespace App.Vm
             if (vmContext.IsHandled)
             {
                 vmContext.Mark = label;
-                // A Depth2 of 0 means no target, and Pc is then left unchanged.
+                // A Depth2 of 0 means no target, and execution falls through.
                 if (vmContext.Depth2 != 0)
                 {
                     vmContext.Pc = vmContext.ResolveLabel(vmContext.Depth2);
+                }
+                else
+                {
+                    vmContext.Pc++;
                 }
             }
             else

@@ -14,11 +14,11 @@ namespace App.Vm
 		{
 			StackValue right = vmContext.Stack.Pop();
 			StackValue left = vmContext.Stack.Pop();
-			// Unless both sides are numeric or Boolean, only two nulls compare equal; any other pair, even
-			// equal non-null objects, pushes 0.
+			// Unless both sides are numeric or Boolean, only the same reference, two nulls included,
+			// compares equal; distinct objects with equal contents push 0.
 			if (!(left.IsNumeric() || left.IsBoolean()) || !(right.IsNumeric() || right.IsBoolean()))
 			{
-				if (left.GetValue() == null && right.GetValue() == null)
+				if (left.GetValue() == right.GetValue())
 				{
 					vmContext.Stack.Push((object)1);
 				}

@@ -112,6 +112,9 @@ namespace App.Vm
                 goto COMPLETED;
             }
 
+            // Boolean and any unlisted type raise InvalidOperationException.
+            throw new InvalidOperationException("unsupport operation!");
+
             COMPLETED:
             state = ExecutionState.Continue;
             vmContext.Pc++;

@@ -48,8 +48,8 @@ namespace App.Vm
             }
             else
             {
-                // Non-constructor methods always get a null target, so they run as static calls.
-                result = method.Invoke(null, arguments);
+                // An instance method's target is the value beneath its arguments.
+                result = method.Invoke(method.IsStatic ? null : vmContext.Stack.Pop().GetValue(), arguments);
             }
 
             // Write-back happens after invocation, so any changes the call made to the argument

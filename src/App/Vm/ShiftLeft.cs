@@ -54,6 +54,9 @@ namespace App.Vm
                 goto COMPLETED;
             }
 
+            // Int64, UInt32 and any unlisted type raise InvalidOperationException.
+            throw new InvalidOperationException("unsupport operation!");
+
         COMPLETED:
             state = ExecutionState.Continue;
             vmContext.Pc++;
