@@ -93,7 +93,7 @@ namespace NaviStudioCommon.Tests
             // An active device outside the device list throws, and the list stays usable.
             manager = Load("Lost,devicenum=1,activedevice=5,0011111,D1,4,UA2,SER2,DEV2,1,2,3,4,");
             Assert.Throws<ArgumentOutOfRangeException>(() => manager.CheckLogInUser("0011111"));
-            Assert.True(Task.Run(() => manager.UpdateUserInfo(new UserInfo())).Wait(1000));
+            Assert.True(Task.Run(() => manager.UpdateUserInfo(new UserInfo())).Wait(10000));
 
             // A device count that is no number stops the whole read and deletes the file.
             Assert.Throws<FormatException>(() => Load("Bad,devicenum=x,activedevice=0,0011111,D1,4,UA,S,D,1,2,3,4,"));

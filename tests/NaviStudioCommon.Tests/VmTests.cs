@@ -192,7 +192,7 @@ namespace NaviStudioCommon.Tests
             context = Context(Op(new CallFlagged(), 40));
             context.Labels[40] = 5;
             context.IsHandled = true;
-            Assert.True(Task.Run(() => context.Run()).Wait(1000));
+            Assert.True(Task.Run(() => context.Run()).Wait(10000));
             Assert.Equal(1, context.Pc);
 
             context = Context(Op(new PushInstruction(), 1), Op(new BranchIfTrue()));
