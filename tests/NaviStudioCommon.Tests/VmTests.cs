@@ -183,12 +183,12 @@ namespace NaviStudioCommon.Tests
             context.Labels[40] = 5;
             context.Labels[41] = 7;
             context.IsHandled = true;
-            context.Depth2 = 41;
+            context.HandlerLabel = 41;
             context.Run();
             Assert.Equal(40, context.Mark);
             Assert.Equal(7, context.Pc);
 
-            // With no Depth2 label the run goes on to the next instruction.
+            // With no HandlerLabel the run goes on to the next instruction.
             context = Context(Op(new CallFlagged(), 40));
             context.Labels[40] = 5;
             context.IsHandled = true;

@@ -174,7 +174,7 @@ namespace App.Vm
                     } else if (first.IsDecimal()) {
                         vmContext.Stack.Push((Decimal)first.GetValue() - Convert.ToDecimal(operand.GetValue()));
                     } else if (first.IsSByte()) {
-                        vmContext.Stack.Push((SByte)(SByte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue())));
+                        vmContext.Stack.Push((SByte)((SByte)first.GetValue() - Convert.ToSByte(operand.GetValue())));
                     } else if (first.IsSingle()) {
                         vmContext.Stack.Push((Single)((Single)first.GetValue() - Convert.ToSingle(operand.GetValue())));
                     } else if (first.IsChar()) {
@@ -311,31 +311,31 @@ namespace App.Vm
 
 		public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
 		{
-			// This operand is an index passed to ResolveIL2DREFType, not the metadata token that
+			// This operand is an index passed to ResolveTypeByIndex, not the metadata token that
 			// ConvertTypeOperation resolves.
 			int typeIndex = (int)instruction.Operand.GetValue();
-			Type type = ResolveIL2DREFType(typeIndex);
+			Type type = ResolveTypeByIndex(typeIndex);
 			StackValue wrapper = vmContext.Stack.Pop();
-			object objectWrapper = wrapper.GetValue();
+			object value = wrapper.GetValue();
 			// A null is re-wrapped in a new StackValue, while the other branches push the raw
 			// unwrapped object.
-			if (objectWrapper == null)
+			if (value == null)
 			{
 				vmContext.Stack.Push(new StackValue(null));
 			}
-			else if (type.GetType().IsAssignableFrom(objectWrapper.GetType()))
+			else if (type.GetType().IsAssignableFrom(value.GetType()))
 			{
-				vmContext.Stack.Push(objectWrapper);
+				vmContext.Stack.Push(value);
 			}
 			else
 			{
                 try
                 {
-                    vmContext.Stack.Push(objectWrapper);
+                    vmContext.Stack.Push(value);
                 }
                 catch (InvalidCastException)
                 {
-                    throw new InvalidCastException(string.Format("Invalid casting {0} to {1}", objectWrapper, type));
+                    throw new InvalidCastException(string.Format("Invalid casting {0} to {1}", value, type));
                 }
 			}
 			state = ExecutionState.Continue;
@@ -356,81 +356,81 @@ namespace App.Vm
         /// </summary>
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            StackValue wrapper = vmContext.Stack.Pop();
-            StackValue objectWrapper = vmContext.Stack.Pop();
+            StackValue right = vmContext.Stack.Pop();
+            StackValue left = vmContext.Stack.Pop();
             bool flag = false;
             // The comparison dispatches on the type of the left (lower) value, and the right value
             // is converted to that type with Convert. So Int32 2 equals Double 2.4 after rounding,
             // and Int32 0 equals a null right value, because Convert returns 0 for null. A right
             // value out of range, such as 300 against a Byte, throws OverflowException instead of
             // comparing unequal.
-            if (objectWrapper.IsInt16())
+            if (left.IsInt16())
             {
-                flag = (((short)objectWrapper.GetValue()) == Convert.ToInt16(wrapper.GetValue()));
-            } else if (objectWrapper.IsInt32())
+                flag = (((short)left.GetValue()) == Convert.ToInt16(right.GetValue()));
+            } else if (left.IsInt32())
             {
-                flag = ((int) objectWrapper.GetValue()) == Convert.ToInt32(wrapper.GetValue());
+                flag = ((int) left.GetValue()) == Convert.ToInt32(right.GetValue());
             }
-            else if (objectWrapper.IsInt64())
+            else if (left.IsInt64())
             {
-                flag = (((long) objectWrapper.GetValue()) == Convert.ToInt64(wrapper.GetValue()));
+                flag = (((long) left.GetValue()) == Convert.ToInt64(right.GetValue()));
             }
-            else if (objectWrapper.IsUInt16())
+            else if (left.IsUInt16())
             {
-                flag = (((ushort) objectWrapper.GetValue()) == Convert.ToUInt16(wrapper.GetValue()));
+                flag = (((ushort) left.GetValue()) == Convert.ToUInt16(right.GetValue()));
             }
-            else if (objectWrapper.IsUInt32())
+            else if (left.IsUInt32())
             {
-                flag = (((uint) objectWrapper.GetValue()) == Convert.ToUInt32(wrapper.GetValue()));
+                flag = (((uint) left.GetValue()) == Convert.ToUInt32(right.GetValue()));
             }
-            else if (objectWrapper.IsUInt64())
+            else if (left.IsUInt64())
             {
-                flag = (((ulong) objectWrapper.GetValue()) == Convert.ToUInt64(wrapper.GetValue()));
+                flag = (((ulong) left.GetValue()) == Convert.ToUInt64(right.GetValue()));
             }
-            else if (objectWrapper.IsDouble())
+            else if (left.IsDouble())
             {
-                double num = (double) objectWrapper.GetValue();
+                double num = (double) left.GetValue();
                 // A NaN on either side never matches, which agrees with IEEE comparison.
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(right.GetValue())))
                 {
-                    flag = num == Convert.ToDouble(wrapper.GetValue());
+                    flag = num == Convert.ToDouble(right.GetValue());
                 }
                 else
                 {
                     flag = false;
                 }
             }
-            else if (objectWrapper.IsByte())
+            else if (left.IsByte())
             {
-                flag = (((byte)objectWrapper.GetValue()) == Convert.ToByte(wrapper.GetValue()));
+                flag = (((byte)left.GetValue()) == Convert.ToByte(right.GetValue()));
             }
-            else if (objectWrapper.IsDecimal())
+            else if (left.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetValue()) == Convert.ToDecimal(wrapper.GetValue());
+                flag = ((decimal)left.GetValue()) == Convert.ToDecimal(right.GetValue());
             }
-            else if (objectWrapper.IsSByte())
+            else if (left.IsSByte())
             {
-                flag = (((sbyte)objectWrapper.GetValue()) == Convert.ToSByte(wrapper.GetValue()));
+                flag = (((sbyte)left.GetValue()) == Convert.ToSByte(right.GetValue()));
             }
-            else if (objectWrapper.IsSingle())
+            else if (left.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
+                if (!float.IsNaN((float)left.GetValue()) && !float.IsNaN(Convert.ToSingle(right.GetValue())))
                 {
-                    flag = (((float)objectWrapper.GetValue()) == Convert.ToSingle(wrapper.GetValue()));
+                    flag = (((float)left.GetValue()) == Convert.ToSingle(right.GetValue()));
                 } else 
                     flag = false;
-            } else if (objectWrapper.IsChar())
+            } else if (left.IsChar())
             {
-                flag = (((char) objectWrapper.GetValue()) == Convert.ToChar(wrapper.GetValue()));
+                flag = (((char) left.GetValue()) == Convert.ToChar(right.GetValue()));
             } else
             {
                 // Other types compare with object ==, which compares references. Two distinct
                 // strings with the same text, or two separately boxed values, are unequal here.
-                flag = (objectWrapper.GetValue()) == (wrapper.GetValue());
+                flag = (left.GetValue()) == (right.GetValue());
             }
 
-            object object1 = wrapper.GetValue();
-            object object2 = objectWrapper.GetValue();
+            object object1 = right.GetValue();
+            object object2 = left.GetValue();
             // Two null values always count as equal and take the jump.
             if (flag || (object1 == null && object2 == null))
             {
@@ -461,70 +461,70 @@ namespace App.Vm
         /// </summary>
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            StackValue wrapper = vmContext.Stack.Pop();
-            StackValue objectWrapper = vmContext.Stack.Pop();
+            StackValue right = vmContext.Stack.Pop();
+            StackValue left = vmContext.Stack.Pop();
             bool flag = false;
-            if (objectWrapper.IsInt16())
+            if (left.IsInt16())
             {
-                flag = ((short)objectWrapper.GetValue()) > Convert.ToInt16(wrapper.GetValue());
+                flag = ((short)left.GetValue()) > Convert.ToInt16(right.GetValue());
             }
-            else if (objectWrapper.IsInt32())
+            else if (left.IsInt32())
             {
-                flag = ((int)objectWrapper.GetValue()) > Convert.ToInt32(wrapper.GetValue());
+                flag = ((int)left.GetValue()) > Convert.ToInt32(right.GetValue());
             }
-            else if (objectWrapper.IsInt64())
+            else if (left.IsInt64())
             {
-                flag = ((long)objectWrapper.GetValue()) > Convert.ToInt64(wrapper.GetValue());
+                flag = ((long)left.GetValue()) > Convert.ToInt64(right.GetValue());
             }
-            else if (objectWrapper.IsUInt16())
+            else if (left.IsUInt16())
             {
-                flag = ((ushort)objectWrapper.GetValue()) > Convert.ToUInt16(wrapper.GetValue());
+                flag = ((ushort)left.GetValue()) > Convert.ToUInt16(right.GetValue());
             }
-            else if (objectWrapper.IsUInt32())
+            else if (left.IsUInt32())
             {
-                flag = ((uint)objectWrapper.GetValue()) > Convert.ToUInt32(wrapper.GetValue());
+                flag = ((uint)left.GetValue()) > Convert.ToUInt32(right.GetValue());
             }
-            else if (objectWrapper.IsUInt64())
+            else if (left.IsUInt64())
             {
-                flag = ((ulong)objectWrapper.GetValue()) > Convert.ToUInt64(wrapper.GetValue());
+                flag = ((ulong)left.GetValue()) > Convert.ToUInt64(right.GetValue());
             }
-            else if (objectWrapper.IsDouble())
+            else if (left.IsDouble())
             {
-                double num = (double)objectWrapper.GetValue();
+                double num = (double)left.GetValue();
                 // A NaN on either side makes the ordering false, so no jump is taken.
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(right.GetValue())))
                 {
-                    flag = num > Convert.ToDouble(wrapper.GetValue());
+                    flag = num > Convert.ToDouble(right.GetValue());
                 }
                 else
                 {
                     flag = false;
                 }
             }
-            else if (objectWrapper.IsByte())
+            else if (left.IsByte())
             {
-                flag = ((byte)objectWrapper.GetValue()) > Convert.ToByte(wrapper.GetValue());
+                flag = ((byte)left.GetValue()) > Convert.ToByte(right.GetValue());
             }
-            else if (objectWrapper.IsDecimal())
+            else if (left.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetValue()) > Convert.ToDecimal(wrapper.GetValue());
+                flag = ((decimal)left.GetValue()) > Convert.ToDecimal(right.GetValue());
             }
-            else if (objectWrapper.IsSByte())
+            else if (left.IsSByte())
             {
-                flag = ((sbyte)objectWrapper.GetValue()) > Convert.ToSByte(wrapper.GetValue());
+                flag = ((sbyte)left.GetValue()) > Convert.ToSByte(right.GetValue());
             }
-            else if (objectWrapper.IsSingle())
+            else if (left.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
+                if (!float.IsNaN((float)left.GetValue()) && !float.IsNaN(Convert.ToSingle(right.GetValue())))
                 {
-                    flag = (((float)objectWrapper.GetValue()) > Convert.ToSingle(wrapper.GetValue()));
+                    flag = (((float)left.GetValue()) > Convert.ToSingle(right.GetValue()));
                 }
                 else
                     flag = false;
             }
-            else if (objectWrapper.IsChar())
+            else if (left.IsChar())
             {
-                flag = ((char)objectWrapper.GetValue()) > Convert.ToChar(wrapper.GetValue());
+                flag = ((char)left.GetValue()) > Convert.ToChar(right.GetValue());
             }
             else
             {
@@ -557,74 +557,74 @@ namespace App.Vm
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
             // The value pushed first is the left side, so the test is left >= right.
-            StackValue wrapper = vmContext.Stack.Pop();
-            StackValue startToCheckObject = vmContext.Stack.Pop();
+            StackValue right = vmContext.Stack.Pop();
+            StackValue left = vmContext.Stack.Pop();
             bool flag = false;
-            if (startToCheckObject.IsInt16())
+            if (left.IsInt16())
             {
-                flag = ((short)startToCheckObject.GetValue()) >= Convert.ToInt16(wrapper.GetValue());
+                flag = ((short)left.GetValue()) >= Convert.ToInt16(right.GetValue());
             }
-            else if (startToCheckObject.IsInt32())
+            else if (left.IsInt32())
             {
-                flag = ((int)startToCheckObject.GetValue()) >= Convert.ToInt32(wrapper.GetValue());
+                flag = ((int)left.GetValue()) >= Convert.ToInt32(right.GetValue());
             }
-            else if (startToCheckObject.IsInt64())
+            else if (left.IsInt64())
             {
-                flag = ((long)startToCheckObject.GetValue()) >= Convert.ToInt64(wrapper.GetValue());
+                flag = ((long)left.GetValue()) >= Convert.ToInt64(right.GetValue());
             }
-            else if (startToCheckObject.IsUInt16())
+            else if (left.IsUInt16())
             {
-                flag = ((ushort)startToCheckObject.GetValue()) >= Convert.ToUInt16(wrapper.GetValue());
+                flag = ((ushort)left.GetValue()) >= Convert.ToUInt16(right.GetValue());
             }
-            else if (startToCheckObject.IsUInt32())
+            else if (left.IsUInt32())
             {
                 // For integers, !(a < b) is the same as a >= b, so this branch agrees with the
                 // others. The same holds for the SByte branch below and the inverted test in
                 // LessOrEqualOperation.
-                int i = ((uint) startToCheckObject.GetValue()) < Convert.ToUInt32(wrapper.GetValue()) ? 1 : 0;
+                int i = ((uint) left.GetValue()) < Convert.ToUInt32(right.GetValue()) ? 1 : 0;
                 flag = (i == 0); 
             }
-            else if (startToCheckObject.IsUInt64())
+            else if (left.IsUInt64())
             {
-                flag = ((ulong)startToCheckObject.GetValue()) >= Convert.ToUInt64(wrapper.GetValue());
+                flag = ((ulong)left.GetValue()) >= Convert.ToUInt64(right.GetValue());
             }
-            else if (startToCheckObject.IsDouble())
+            else if (left.IsDouble())
             {
-                double num = (double)startToCheckObject.GetValue();
-                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
+                double num = (double)left.GetValue();
+                if (!double.IsNaN(num) && !double.IsNaN(Convert.ToDouble(right.GetValue())))
                 {
-                    flag = num >= Convert.ToDouble(wrapper.GetValue());
+                    flag = num >= Convert.ToDouble(right.GetValue());
                 }
                 else
                 {
                     flag = false;
                 }
             }
-            else if (startToCheckObject.IsByte())
+            else if (left.IsByte())
             {
-                flag = ((byte)startToCheckObject.GetValue()) >= Convert.ToByte(wrapper.GetValue());
+                flag = ((byte)left.GetValue()) >= Convert.ToByte(right.GetValue());
             }
-            else if (startToCheckObject.IsDecimal())
+            else if (left.IsDecimal())
             {
-                flag = ((decimal)startToCheckObject.GetValue()) >= Convert.ToDecimal(wrapper.GetValue());
+                flag = ((decimal)left.GetValue()) >= Convert.ToDecimal(right.GetValue());
             }
-            else if (startToCheckObject.IsSByte())
+            else if (left.IsSByte())
             {
-                int i = ((sbyte) startToCheckObject.GetValue()) < Convert.ToSByte(wrapper.GetValue()) ? 1 : 0;
+                int i = ((sbyte) left.GetValue()) < Convert.ToSByte(right.GetValue()) ? 1 : 0;
                 flag = (i == 0);
             }
-            else if (startToCheckObject.IsSingle())
+            else if (left.IsSingle())
             {
-                if (!float.IsNaN((float)startToCheckObject.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
+                if (!float.IsNaN((float)left.GetValue()) && !float.IsNaN(Convert.ToSingle(right.GetValue())))
                 {
-                    flag = ((float)startToCheckObject.GetValue()) >= Convert.ToSingle(wrapper.GetValue());
+                    flag = ((float)left.GetValue()) >= Convert.ToSingle(right.GetValue());
                 }
                 else
                     flag = false;
             }
-            else if (startToCheckObject.IsChar())
+            else if (left.IsChar())
             {
-                flag = ((char)startToCheckObject.GetValue()) >= Convert.ToChar(wrapper.GetValue());
+                flag = ((char)left.GetValue()) >= Convert.ToChar(right.GetValue());
             }
             else
             {
@@ -655,72 +655,72 @@ namespace App.Vm
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
             // The value pushed first is the left side, so the test is left <= right.
-            StackValue wrapper = vmContext.Stack.Pop();
-            StackValue objectWrapper = vmContext.Stack.Pop();
+            StackValue right = vmContext.Stack.Pop();
+            StackValue left = vmContext.Stack.Pop();
             bool flag = false;
-            if (objectWrapper.IsInt16())
+            if (left.IsInt16())
             {
-                flag = ((short)objectWrapper.GetValue()) <= Convert.ToInt16(wrapper.GetValue());
+                flag = ((short)left.GetValue()) <= Convert.ToInt16(right.GetValue());
             }
-            else if (objectWrapper.IsInt32())
+            else if (left.IsInt32())
             {
-                flag = ((int)objectWrapper.GetValue()) <= Convert.ToInt32(wrapper.GetValue());
+                flag = ((int)left.GetValue()) <= Convert.ToInt32(right.GetValue());
             }
-            else if (objectWrapper.IsInt64())
+            else if (left.IsInt64())
             {
-                flag = ((long)objectWrapper.GetValue()) <= Convert.ToInt64(wrapper.GetValue());
+                flag = ((long)left.GetValue()) <= Convert.ToInt64(right.GetValue());
             }
-            else if (objectWrapper.IsUInt16())
+            else if (left.IsUInt16())
             {
-                flag = ((ushort)objectWrapper.GetValue()) <= Convert.ToUInt16(wrapper.GetValue());
+                flag = ((ushort)left.GetValue()) <= Convert.ToUInt16(right.GetValue());
             }
-            else if (objectWrapper.IsUInt32())
+            else if (left.IsUInt32())
             {
-                flag = ((uint)objectWrapper.GetValue()) <= Convert.ToUInt32(wrapper.GetValue());
+                flag = ((uint)left.GetValue()) <= Convert.ToUInt32(right.GetValue());
             }
-            else if (objectWrapper.IsUInt64())
+            else if (left.IsUInt64())
             {
-                flag = ((ulong)objectWrapper.GetValue()) <= Convert.ToUInt64(wrapper.GetValue());
+                flag = ((ulong)left.GetValue()) <= Convert.ToUInt64(right.GetValue());
             }
-            else if (objectWrapper.IsDouble())
+            else if (left.IsDouble())
             {
                 // A NaN on either side makes <= false, even when both are NaN, so no jump is
                 // taken.
-                if (!double.IsNaN((double)objectWrapper.GetValue()) && !double.IsNaN(Convert.ToDouble(wrapper.GetValue())))
+                if (!double.IsNaN((double)left.GetValue()) && !double.IsNaN(Convert.ToDouble(right.GetValue())))
                 {
-                    double num = (double)objectWrapper.GetValue();
-                    flag = num <= Convert.ToDouble(wrapper.GetValue());
+                    double num = (double)left.GetValue();
+                    flag = num <= Convert.ToDouble(right.GetValue());
                 }
                 else
                 {
                     flag = false;
                 }
             }
-            else if (objectWrapper.IsByte())
+            else if (left.IsByte())
             {
-                flag = ((byte)objectWrapper.GetValue()) <= Convert.ToByte(wrapper.GetValue());
+                flag = ((byte)left.GetValue()) <= Convert.ToByte(right.GetValue());
             }
-            else if (objectWrapper.IsDecimal())
+            else if (left.IsDecimal())
             {
-                flag = ((decimal)objectWrapper.GetValue()) <= Convert.ToDecimal(wrapper.GetValue());
+                flag = ((decimal)left.GetValue()) <= Convert.ToDecimal(right.GetValue());
             }
-            else if (objectWrapper.IsSByte())
+            else if (left.IsSByte())
             {
-                int i = ((sbyte) objectWrapper.GetValue()) > Convert.ToSByte(wrapper.GetValue()) ? 1 : 0;
+                int i = ((sbyte) left.GetValue()) > Convert.ToSByte(right.GetValue()) ? 1 : 0;
                 flag = (i == 0);
             }
-            else if (objectWrapper.IsSingle())
+            else if (left.IsSingle())
             {
-                if (!float.IsNaN((float)objectWrapper.GetValue()) && !float.IsNaN(Convert.ToSingle(wrapper.GetValue())))
+                if (!float.IsNaN((float)left.GetValue()) && !float.IsNaN(Convert.ToSingle(right.GetValue())))
                 {
-                    flag = ((float)objectWrapper.GetValue()) <= Convert.ToSingle(wrapper.GetValue());
+                    flag = ((float)left.GetValue()) <= Convert.ToSingle(right.GetValue());
                 }
                 else
                     flag = false;
             }
-            else if (objectWrapper.IsChar())
+            else if (left.IsChar())
             {
-                flag = ((char)objectWrapper.GetValue()) <= Convert.ToChar(wrapper.GetValue());
+                flag = ((char)left.GetValue()) <= Convert.ToChar(right.GetValue());
             }
             else
             {

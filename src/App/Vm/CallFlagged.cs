@@ -4,7 +4,7 @@ namespace App.Vm
 {
     /// <summary>
     /// Jumps to the operand's label unless IsHandled is set. In that case it stores the label in
-    /// Mark and jumps to the Depth2 label instead.
+    /// Mark and jumps to the HandlerLabel instead.
     /// </summary>
     public class CallFlagged : OpcodeHandler
     {
@@ -21,10 +21,10 @@ namespace App.Vm
             if (vmContext.IsHandled)
             {
                 vmContext.Mark = label;
-                // A Depth2 of 0 means no target, and execution falls through.
-                if (vmContext.Depth2 != 0)
+                // A HandlerLabel of 0 means no target, and execution falls through.
+                if (vmContext.HandlerLabel != 0)
                 {
-                    vmContext.Pc = vmContext.ResolveLabel(vmContext.Depth2);
+                    vmContext.Pc = vmContext.ResolveLabel(vmContext.HandlerLabel);
                 }
                 else
                 {

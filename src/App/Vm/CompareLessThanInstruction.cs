@@ -19,42 +19,42 @@ namespace App.Vm
 			{
 				if (left.GetValue() == null && right.GetValue() != null)
 				{
-					vmContext.Stack.Push((object)1);
+					vmContext.Stack.Push(1);
 				}
 				else if (left.GetValue() != null && right.GetValue() == null)
 				{
-					vmContext.Stack.Push((object)0);
+					vmContext.Stack.Push(0);
 				}
 				else
 				{
-					vmContext.Stack.Push((object)0);
+					vmContext.Stack.Push(0);
 				}
 			}
 			else if (left.IsInt16())
 			{
-				vmContext.Stack.Push((object)((short)left.GetValue() < System.Convert.ToInt16(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((short)left.GetValue() < System.Convert.ToInt16(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsInt32() && right.IsInt32())
 			{
 				// Both sides are cast directly, so right must be Int32 too; otherwise the pair falls
 				// through to the tests below.
-				vmContext.Stack.Push((object)((int)left.GetValue() < (int)right.GetValue() ? 1 : 0));
+				vmContext.Stack.Push((int)left.GetValue() < (int)right.GetValue() ? 1 : 0);
 			}
 			else if (left.IsInt64() && right.IsInt64())
 			{
-				vmContext.Stack.Push((object)((long)left.GetValue() < (long)right.GetValue() ? 1 : 0));
+				vmContext.Stack.Push((long)left.GetValue() < (long)right.GetValue() ? 1 : 0);
 			}
 			else if (left.IsUInt16())
 			{
-				vmContext.Stack.Push((object)((ushort)left.GetValue() < System.Convert.ToUInt16(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((ushort)left.GetValue() < System.Convert.ToUInt16(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsUInt32())
 			{
-				vmContext.Stack.Push((object)((uint)left.GetValue() < System.Convert.ToUInt32(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((uint)left.GetValue() < System.Convert.ToUInt32(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsUInt64())
 			{
-				vmContext.Stack.Push((object)((ulong)left.GetValue() < System.Convert.ToUInt64(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((ulong)left.GetValue() < System.Convert.ToUInt64(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsDouble())
 			{
@@ -64,21 +64,21 @@ namespace App.Vm
 					// side pushes 0, so 1.0 < NaN gives 0.
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.Push((object)1);
+						vmContext.Stack.Push(1);
 					}
 					else
 					{
-						vmContext.Stack.Push((object)0);
+						vmContext.Stack.Push(0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.Push((object)((double)left.GetValue() < System.Convert.ToDouble(right.GetValue()) ? 1 : 0));
+					vmContext.Stack.Push((double)left.GetValue() < System.Convert.ToDouble(right.GetValue()) ? 1 : 0);
 				}
 			}
 			else if (left.IsByte())
 			{
-				vmContext.Stack.Push((object)((byte)left.GetValue() < System.Convert.ToByte(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((byte)left.GetValue() < System.Convert.ToByte(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsDecimal())
 			{
@@ -87,11 +87,11 @@ namespace App.Vm
 				var leftValue = (decimal)left.GetValue();
 				var rightValue = System.Convert.ToDecimal(right.GetValue());
 				bool isLess = leftValue < rightValue;
-				vmContext.Stack.Push((object)(isLess ? 1 : 0));
+				vmContext.Stack.Push(isLess ? 1 : 0);
 			}
 			else if (left.IsSByte())
 			{
-				vmContext.Stack.Push((object)((sbyte)left.GetValue() < System.Convert.ToSByte(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((sbyte)left.GetValue() < System.Convert.ToSByte(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsSingle())
 			{
@@ -99,30 +99,30 @@ namespace App.Vm
 				{
 					if ((instruction.Flags & 4u) != 0u)
 					{
-						vmContext.Stack.Push((object)1);
+						vmContext.Stack.Push(1);
 					}
 					else
 					{
-						vmContext.Stack.Push((object)0);
+						vmContext.Stack.Push(0);
 					}
 				}
 				else
 				{
-					vmContext.Stack.Push((object)((float)left.GetValue() < System.Convert.ToSingle(right.GetValue()) ? 1 : 0));
+					vmContext.Stack.Push((float)left.GetValue() < System.Convert.ToSingle(right.GetValue()) ? 1 : 0);
 				}
 			}
 			else if (left.IsChar())
 			{
-				vmContext.Stack.Push((object)((char)left.GetValue() < System.Convert.ToChar(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push((char)left.GetValue() < System.Convert.ToChar(right.GetValue()) ? 1 : 0);
 			}
 			else if (left.IsBoolean())
 			{
 				// Boolean values compare as bytes, so false under true pushes 1.
-				vmContext.Stack.Push((object)(System.Convert.ToByte(left.GetValue()) < System.Convert.ToByte(right.GetValue()) ? 1 : 0));
+				vmContext.Stack.Push(System.Convert.ToByte(left.GetValue()) < System.Convert.ToByte(right.GetValue()) ? 1 : 0);
 			}
 			else
 			{
-				vmContext.Stack.Push((object)0);
+				vmContext.Stack.Push(0);
 			}
 			state = ExecutionState.Continue;
 			vmContext.Pc++;

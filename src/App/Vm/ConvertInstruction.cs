@@ -431,7 +431,7 @@ namespace App.Vm
                             break;
                         case 9:
                             // Every uint fits exactly in a double, so 4294967295 stays 4294967295.
-                            vmContext.Stack.Push((double)Convert.ToDouble(uintValue));
+                            vmContext.Stack.Push(Convert.ToDouble(uintValue));
                             break;
                         case 10:
                             // A float keeps 24 significant bits. For example, 4294967295 rounds to
@@ -475,7 +475,7 @@ namespace App.Vm
                             vmContext.Stack.Push((ulong)uintValue);
                             break;
                         case 9:
-                            vmContext.Stack.Push((double)Convert.ToDouble(uintValue));
+                            vmContext.Stack.Push(Convert.ToDouble(uintValue));
                             break;
                         case 10:
                             vmContext.Stack.Push((float)Convert.ToSingle(uintValue));
@@ -967,7 +967,7 @@ namespace App.Vm
                         case 9:
                             // Every float converts exactly to a double. For example, 0.1f becomes
                             // 0.100000001490116..., the float's own value rather than 0.1.
-                            vmContext.Stack.Push((double)Convert.ToDouble(floatValue));
+                            vmContext.Stack.Push(Convert.ToDouble(floatValue));
                             break;
                         case 10:
                             // Kind 10 pushes the float's value unchanged.
@@ -1007,7 +1007,7 @@ namespace App.Vm
                             vmContext.Stack.Push((ulong)floatValue);
                             break;
                         case 9:
-                            vmContext.Stack.Push((double)Convert.ToDouble(floatValue));
+                            vmContext.Stack.Push(Convert.ToDouble(floatValue));
                             break;
                         case 10:
                             vmContext.Stack.Push((float)Convert.ToSingle(floatValue));

@@ -17,7 +17,7 @@ namespace App.Vm
 
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            StackValue opValue = (StackValue)instruction.Operand;
+            StackValue opValue = instruction.Operand;
 
             // Convert.ToInt16 throws OverflowException for operands outside -32768..32767.
             Int16 index = Convert.ToInt16(opValue.GetValue());
@@ -25,10 +25,10 @@ namespace App.Vm
             // Only bit 0 of Flags is tested; other bits are ignored.
             if ((instruction.Flags & 1) != 0)
             {
-                IndexRange cm = new IndexRange();
-                cm.Low = index;
-                cm.High = 1;
-                vmContext.Stack.Push(cm);
+                IndexRange address = new IndexRange();
+                address.Low = index;
+                address.High = 1;
+                vmContext.Stack.Push(address);
             }
             else
             {

@@ -29,7 +29,7 @@ namespace App.Vm
             return typeof(OpcodeHandler).Module.ResolveType(token);
         }
 
-        protected Type ResolveIL2DREFType(int index)
+        protected Type ResolveTypeByIndex(int index)
         {
             return typeof(OpcodeHandler).Module.GetTypes()[index];
         }

@@ -3,8 +3,7 @@ using App.Vm;
 namespace App.Vm
 {
     /// <summary>
-    /// Pushes the operand itself. The operand must be a StackValue, or the cast throws
-    /// InvalidCastException.
+    /// Pushes the operand itself.
     /// </summary>
     public class PushInstruction : OpcodeHandler
     {
@@ -15,7 +14,7 @@ namespace App.Vm
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
             EvalStack eval_stack = vmContext.Stack;
-            StackValue opValue = (StackValue)instruction.Operand;
+            StackValue opValue = instruction.Operand;
 
             eval_stack.Push(opValue);
 

@@ -17,7 +17,7 @@ namespace App.Vm
 			// Null stays null, whatever the token.
 			if (value == null)
 			{
-				vmContext.Stack.Push(new StackValue((object)null));
+				vmContext.Stack.Push(new StackValue(null));
 			}
 			else
 			{
@@ -28,7 +28,7 @@ namespace App.Vm
 				if (!isAssignable)
 				{
 					// A failed check replaces the value with null instead of throwing.
-					vmContext.Stack.Push(new StackValue((object)null));
+					vmContext.Stack.Push(new StackValue(null));
 				}
 				else if (targetType.IsByRef)
 				{

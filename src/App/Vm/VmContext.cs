@@ -95,7 +95,7 @@ namespace App.Vm
         public bool IsHandled { get; set; }
         public bool IsFaulted { get; set; }
         public int Mark { get; set; }
-        public int Depth2 { get; set; }
+        public int HandlerLabel { get; set; }
         public int Marker { get; set; }
 
         /// <summary>
