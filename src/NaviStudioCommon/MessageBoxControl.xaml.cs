@@ -97,7 +97,7 @@ namespace NaviStudioCommon
 					this.ButtonTypeYesNoCancel();
 					break;
 				case ButtonType_RetryCancel:
-					this.ButtonTypeRetyCancel();
+					this.ButtonTypeRetryCancel();
 					break;
 				default:
 					// 指定のボタンタイプがない場合はOKボタン
@@ -126,7 +126,7 @@ namespace NaviStudioCommon
 		/// The Retry button is wired to OKButton_Click, so a retry reaches the callback as
 		/// BUTTON_OK.
 		/// </summary>
-		private void ButtonTypeRetyCancel()
+		private void ButtonTypeRetryCancel()
 		{
 			this.RetryCancelPanel.Visibility = Visibility.Visible;
 		}

@@ -87,7 +87,7 @@ namespace NaviStudioCommon
                         }
 
                         // フォーマット指定を取得する
-                        string strForMat = ret.Substring(firstpos, lastpos - firstpos + 1);
+                        string strFormat = ret.Substring(firstpos, lastpos - firstpos + 1);
 
                         // 返却用文字列
                         string Str;
@@ -110,7 +110,7 @@ namespace NaviStudioCommon
                         }
 
                         // 指定情報部分をフォーマットに変換する
-                        string strFormatted = Str.Replace(Variable_Yes, strForMat);
+                        string strFormatted = Str.Replace(Variable_Yes, strFormat);
 
                         // Each "YES" in Str has been replaced by the whole marked span, with its
                         // "$" and "＄" markers.

@@ -703,7 +703,7 @@ namespace NaviStudioCommon
         /// </summary>
         protected string CreateCommonPostData(SITE_LIST eSite)
         {
-            const string HTTP_VERSION_10 = "HTTP/1.1";
+            const string HTTP_VERSION_11 = "HTTP/1.1";
             const string METHOD_POST = "POST";
             const string ACCEPT_EMPTY = "";
             const string HOST_EMPTY = "";
@@ -714,9 +714,9 @@ namespace NaviStudioCommon
             const string CONTENT_LENGTH_EMPTY = "";
             const string KEEP_ALIVE_ON = "Keep-Alive";
 
-            Regex father = new Regex(@"^(https?\://)?(?<fqdn>[^/:]+)(:\d+)?(/.*)?");
-            Match mchFather = father.Match(GetSimpleURI(eSite));
-            string strHost = mchFather.Groups["fqdn"].Value;
+            Regex hostRegex = new Regex(@"^(https?\://)?(?<fqdn>[^/:]+)(:\d+)?(/.*)?");
+            Match mchHost = hostRegex.Match(GetSimpleURI(eSite));
+            string strHost = mchHost.Groups["fqdn"].Value;
 
             ContentType eConType = ContentType.NAVI;
 
@@ -765,7 +765,7 @@ namespace NaviStudioCommon
             }
 
             StringBuilder strPostData = new StringBuilder();
-            strPostData.AppendFormat("{0} {1} {2}\r\n", METHOD_POST, GetSimpleURI(eSite), HTTP_VERSION_10);
+            strPostData.AppendFormat("{0} {1} {2}\r\n", METHOD_POST, GetSimpleURI(eSite), HTTP_VERSION_11);
             strPostData.AppendFormat("accept:{0}\r\n", ACCEPT_EMPTY);
             strPostData.AppendFormat("Host:{0}\r\n", strHost);
             strPostData.AppendFormat("Connection:{0}\r\n", KEEP_ALIVE_ON);

@@ -353,7 +353,7 @@ namespace NaviStudioCommon
 
         }
 
-        private static uint GetErorrFunction(uint uErrorCode)
+        private static uint GetErrorFunction(uint uErrorCode)
         {
             const uint uErrorFuncMask = 0x00fff000;
             const uint uErrorFuncShiftBitCnt = 12;

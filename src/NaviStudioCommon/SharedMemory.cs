@@ -516,10 +516,10 @@ namespace NaviStudioCommon
             }
             return true;
         }
-        IntPtr OpenShareMemory(string sShareMemoryNmae)
+        IntPtr OpenShareMemory(string sShareMemoryName)
         {
             IntPtr ptrData;
-            ptrData = OpenFileMapping(FILE_MAP_ALL_ACCESS, false, sShareMemoryNmae);
+            ptrData = OpenFileMapping(FILE_MAP_ALL_ACCESS, false, sShareMemoryName);
 
             if (ptrData == IntPtr.Zero)
             {

@@ -16,9 +16,9 @@ namespace NaviStudioCommon
         /// each further line holds one user as comma-terminated fields, so no stored value may
         /// contain a comma or a newline.
         /// </summary>
-        private const string UserDateFileName = "UserList.info";
+        private const string UserDataFileName = "UserList.info";
         private const string strInterval = ",";
-        private static UserInfoManager _userInfoMangaer = null;
+        private static UserInfoManager _userInfoManager = null;
         /// <summary>
         /// Keys are the decimal strings "0", "1", … with no gaps. New entries take Count as their
         /// key and both deletes renumber, so an index from GetUserID is only valid until the next
@@ -440,7 +440,7 @@ namespace NaviStudioCommon
 			// NaviInfoFullPath must end with a separator, since the file name is appended
 			// directly. A missing file leaves the list empty. FileShare.None makes the open fail
 			// while another handle holds the file.
-			String strUserFileName = StaticCommon.NaviInfoFullPath + UserDateFileName;
+			String strUserFileName = StaticCommon.NaviInfoFullPath + UserDataFileName;
 
 			//ユーザー情報ファイルが存在しない場合、終了
 			if (false == File.Exists(strUserFileName))
@@ -580,7 +580,7 @@ namespace NaviStudioCommon
 			byte[] bWriteData = System.Text.Encoding.ASCII.GetBytes(strStoreString);
 
 			// ユーザー情報ファイルのフルパス名
-			string  strUserFileName = StaticCommon.NaviInfoFullPath + UserDateFileName;
+			string  strUserFileName = StaticCommon.NaviInfoFullPath + UserDataFileName;
 			// FileMode.Create truncates any old file. On failure only false is returned, and the
 			// in-memory list already holds the change.
 			try
