@@ -3,12 +3,12 @@ using System.Collections.Generic;
 namespace NaviStudioCommon
 {
     // 1パラメータ分のデータクラス
+    /// <summary>
+    /// Holds one site's URL and its parameter list. A null list means CreatePostData sends the
+    /// URL without a "?" query part.
+    /// </summary>
     public class ConnectionData
     {
-        /// <summary>
-        /// Holds one site's URL and its parameter list. A null list means CreatePostData sends the
-        /// URL without a "?" query part.
-        /// </summary>
         string _Url; // URL
         List<URI_PARAM> _Paramlst; // パラメータリスト
 

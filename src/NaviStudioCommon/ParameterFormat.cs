@@ -1,13 +1,13 @@
 namespace NaviStudioCommon
 {
     // 1パラメータ分のデータクラス
+    /// <summary>
+    /// Formatting rules for one URI_PARAM. Need decides whether ReadConnectionFile keeps the
+    /// name. Encode sends the value through WebEncode.Encode. ParamStr joins repeated values in
+    /// the _Cnt setters. A Size of 16 makes SetParameterUINT split the value into four bytes.
+    /// </summary>
     public class ParameterFormat
     {
-        /// <summary>
-        /// Formatting rules for one URI_PARAM. Need decides whether ReadConnectionFile keeps the
-        /// name. Encode sends the value through WebEncode.Encode. ParamStr joins repeated values in
-        /// the _Cnt setters. A Size of 16 makes SetParameterUINT split the value into four bytes.
-        /// </summary>
         uint _paramArgType; // パラメータ引数の繰り返し回数区分
         int _size; // パラメータのサイズ
         bool _need; // パラメータが POST に必要か

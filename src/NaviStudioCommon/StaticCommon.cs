@@ -47,11 +47,11 @@ namespace NaviStudioCommon
 		public const int DownloadParamListUndefined = 3;			// 未定義の場合
 
         // NaviStudio5に関わるメッセージ
-        public const Int32 WM_NAVISTUDIO5_WM_CLOSE = 0x0010;
         /// <summary>
         /// These values travel between processes as window messages, so sender and receiver must
         /// use the same numbers. 0x0010 is the standard Windows WM_CLOSE.
         /// </summary>
+        public const Int32 WM_NAVISTUDIO5_WM_CLOSE = 0x0010;
         public const Int32 WM_NAVISTUDIO5_DEVICECHANGE = 0x027d;
         public const Int32 WM_NAVISTUDIO5_DEVICECHANGE_LC = 0x027e;
         public const Int32 WM_NAVISTUDIO5_USERCHANGE = 0x027f;
@@ -116,10 +116,10 @@ namespace NaviStudioCommon
         public const UInt32 DATAID_PROGRAM = 0x10000001; // プログラム
         
         // プログラムのDEVICE_INFO_ID
-        public const uint DEVICE_INFO_ID_CSPROGRAM = 0x10000001;  // CS本体
         /// <summary>
         /// Has the same value as DATAID_PROGRAM, but the two name different kinds of ID.
         /// </summary>
+        public const uint DEVICE_INFO_ID_CSPROGRAM = 0x10000001;  // CS本体
         public const uint DEVICE_INFO_ID_HUDROGRAM = 0x20000001;  // HUD本体
         public const uint DEVICE_INFO_ID_HUDMAP    = 0x20000002;  // HUD地図
 
