@@ -1,7 +1,5 @@
 using System;
 
-using App.Vm;
-
 namespace App.Vm
 {
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 
-using App.Vm;
-
 namespace App.Vm
 {
     /// <summary>
@@ -20,94 +18,94 @@ namespace App.Vm
             // The operand is unboxed as int, so it must hold an Int32 even though the value is
             // never used.
             int opValue = (int)instruction.Operand.GetValue();
-            StackValue av = vmContext.Stack.Pop();
+            StackValue value = vmContext.Stack.Pop();
 
             // Each branch unboxes to exactly the type it tested, because unboxing a boxed value to
             // any other type throws InvalidCastException.
-            if (av.IsInt16())
+            if (value.IsInt16())
             {
-                Int16 t = (Int16)av.GetValue();
+                Int16 t = (Int16)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsInt32())
+            if (value.IsInt32())
             {
-                Int32 t = (Int32)av.GetValue();
+                Int32 t = (Int32)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsInt64())
+            if (value.IsInt64())
             {
-                Int64 t = (Int64)av.GetValue();
+                Int64 t = (Int64)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsUInt16())
+            if (value.IsUInt16())
             {
-                UInt16 t = (UInt16)av.GetValue();
+                UInt16 t = (UInt16)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsUInt32())
+            if (value.IsUInt32())
             {
-                UInt32 t = (UInt32)av.GetValue();
+                UInt32 t = (UInt32)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsUInt64())
+            if (value.IsUInt64())
             {
                 // UInt64 values above 2^53 round to the nearest double.
-                UInt64 t = (UInt64)av.GetValue();
+                UInt64 t = (UInt64)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsDouble())
+            if (value.IsDouble())
             {
-                Double t = (Double)av.GetValue();
+                Double t = (Double)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsByte())
+            if (value.IsByte())
             {
-                Byte t = (Byte)av.GetValue();
+                Byte t = (Byte)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
 
             }
 
             // Decimal to double can lose precision, e.g. 0.1m becomes the nearest double.
-            if (av.IsDecimal())
+            if (value.IsDecimal())
             {
-                Decimal t = (Decimal)av.GetValue();
+                Decimal t = (Decimal)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsSByte())
+            if (value.IsSByte())
             {
-                SByte t = (SByte)av.GetValue();
+                SByte t = (SByte)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsSingle())
+            if (value.IsSingle())
             {
-                Single t = (Single)av.GetValue();
+                Single t = (Single)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }
 
-            if (av.IsChar())
+            if (value.IsChar())
             {
                 // A Char converts by its code unit, so 'A' gives 65.0.
-                Char t = (Char)av.GetValue();
+                Char t = (Char)value.GetValue();
                 vmContext.Stack.Push((double)t);
                 goto COMPLETED;
             }

@@ -1,5 +1,3 @@
-using App.Vm;
-
 namespace App.Vm
 {
     public class Increment : OpcodeHandler

@@ -1,8 +1,6 @@
 using System;
 using System.Reflection;
 
-using App.Vm;
-
 namespace App.Vm
 {
     /// <summary>
