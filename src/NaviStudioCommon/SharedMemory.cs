@@ -103,7 +103,7 @@ namespace NaviStudioCommon
             // When the name already exists, CreateFileMapping returns the existing mapping and
             // sets ERROR_ALREADY_EXISTS, which the next check reads.
             _pSharedMemoryNickName = CreateFileMapping(INVALID_HANDLE_VALUE, IntPtr.Zero, PAGE_READWRITE,
-                (uint)0, (uint)iNickNameSize, strNickNameShare);
+                0, iNickNameSize, strNickNameShare);
 
             IntPtr ptrData;
 
@@ -115,7 +115,7 @@ namespace NaviStudioCommon
                 }
 
                 _pNickNameMapView = MapViewOfFile(_pSharedMemoryNickName,
-                    FILE_MAP_ALL_ACCESS, 0, 0, (uint)iNickNameSize);
+                    FILE_MAP_ALL_ACCESS, 0, 0, iNickNameSize);
 
                 if (_pNickNameMapView == IntPtr.Zero)
                 {
@@ -134,7 +134,7 @@ namespace NaviStudioCommon
             else
             {
                 _pNickNameMapView = MapViewOfFile(_pSharedMemoryNickName,
-                    FILE_MAP_ALL_ACCESS, 0, 0, (uint)iNickNameSize);
+                    FILE_MAP_ALL_ACCESS, 0, 0, iNickNameSize);
             }
             // A repeated call replaces this process's mutex handle.
             if (_mutexNickName != null)
@@ -180,7 +180,7 @@ namespace NaviStudioCommon
             // Same sequence as CreateMemoryNickName, for the 9-byte area. Afterwards all three
             // fields read as zero, and GetActiveSDCard returns 'a'.
             _pSharedMemorySDInfo = CreateFileMapping(INVALID_HANDLE_VALUE, IntPtr.Zero, PAGE_READWRITE,
-                (uint)0, (uint)iSDInfoSize, strSDInfoShare);
+                0, iSDInfoSize, strSDInfoShare);
 
             IntPtr ptrData;
 
@@ -467,7 +467,7 @@ namespace NaviStudioCommon
             {
                 return false;
             }
-            Marshal.WriteByte(ptrData, iOffset, (byte)byValue);
+            Marshal.WriteByte(ptrData, iOffset, byValue);
 
             return true;
         }
