@@ -706,12 +706,10 @@ namespace NaviStudioCommon
             const string HTTP_VERSION_11 = "HTTP/1.1";
             const string METHOD_POST = "POST";
             const string ACCEPT_EMPTY = "";
-            const string HOST_EMPTY = "";
             const string CONTENT_TYPE_NAVI = "application/x-www-form-urlencoded";
             const string CONTENT_TYPE_NAVI_VICS = "application/x-vics";
             const string CONTENT_TYPE_ALQ = "application/octet-stream";
             const string CONTENT_TYPE_UPLOAD = "multipart/form-data, boundary=NvStdLog";
-            const string CONTENT_LENGTH_EMPTY = "";
             const string KEEP_ALIVE_ON = "Keep-Alive";
 
             Regex hostRegex = new Regex(@"^(https?\://)?(?<fqdn>[^/:]+)(:\d+)?(/.*)?");

@@ -54,12 +54,9 @@ namespace NaviStudioCommon
         /// </summary>
         public static bool IsSDXC(string strDrive)
         {
-            uint uFileSystemFlags = 0;
             uint uDriveType = 0;
             StringBuilder sFileSystemName = new StringBuilder();
             string sRootPathName;
-
-            StringBuilder sVolumeName = new StringBuilder();
 
             bool bRet = false;
 
@@ -93,13 +90,8 @@ namespace NaviStudioCommon
         public static bool GetVolumeInfo(string strDrive, StringBuilder sFileSystem)
         {
             uint uFileSystemFlags = 0;
-            uint uDriveType = 0;
             StringBuilder sFileSystemName = new StringBuilder();
             string sRootPathName;
-
-            StringBuilder sVolumeName = new StringBuilder();
-
-            bool bRet = false;
 
             sRootPathName = strDrive + ":\\";
 
