@@ -15,7 +15,7 @@ namespace App.Vm
 
         public override void Execute(VmContext vmContext, Instruction instruction, out ExecutionState state)
         {
-            // The operand is unboxed as int, so it must hold an Int32 even though the value is
+            // The operand is unboxed as int, so it must hold an Int32 even though opValue is
             // never used.
             int opValue = (int)instruction.Operand.GetValue();
             StackValue value = vmContext.Stack.Pop();
